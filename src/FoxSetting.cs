@@ -1,0 +1,4 @@
+public struct FoxSetting
+{
+	public static readonly int tuotrialLtvId = 10308;
+}

@@ -1,0 +1,4 @@
+public struct StageCostSetting
+{
+	public static readonly int AdDisplayThreshold = 7;
+}
