@@ -38,7 +38,7 @@ public class BlockFactory : MonoBehaviour
 
     void MakeBlockRotation(GameObject blockObj, BlockData.RotatingType rotatingType)
     {
-        if (rotatingType == BlockData.RotatingType.Stop) { return;}
+        if (rotatingType == BlockData.RotatingType.None) { return;}
 
         var isClockwise = (rotatingType == BlockData.RotatingType.Clockwise);
 

@@ -37,12 +37,12 @@ public class InGameButtonCanvas : MonoBehaviour
     [SerializeField]
     private Button hintAttensionButton;
 
-    public UniRx.IObservable<Unit> OnClickHome
+    public IObservable<Unit> OnClickHome
     {
         get { return homeButtonClickSubject; }
     }
         
-    public UniRx.IObservable<Unit> OnClickHint
+    public IObservable<Unit> OnClickHint
     {
         get { return hintButtonClickSubject; }
     }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
@@ -48,12 +49,12 @@ public class MonsterPictureCanvas : MonoBehaviour
     private Image monsterImage;
 
     #region Subscriptions
-    public UniRx.IObservable<Unit> OnClickPlayStage
+    public IObservable<Unit> OnClickPlayStage
     {
         get { return playButtonClickSubject; }
     }
 
-    public UniRx.IObservable<Unit> OnClickBack
+    public IObservable<Unit> OnClickBack
     {
         get { return backButtonClickSubject; }
     }
@@ -107,7 +108,7 @@ public class MonsterPictureCanvas : MonoBehaviour
     /// Emits once and completes when the 0.5 s fade-out ends. Disposing the subscription does not
     /// stop the tween.
     /// </summary>
-    public UniRx.IObservable<Unit> PlayHideAnimation()
+    public IObservable<Unit> PlayHideAnimation()
     {
         return Observable.Create<Unit>(observer =>
             {

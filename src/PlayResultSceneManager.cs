@@ -127,7 +127,7 @@ public class PlayResultSceneManager : BaseSceneManager
         // ends; its finish event runs the photo animation and destroys the canvas.
         if (RequireToPlayTutorial())
         {
-            var tutorial = InstantiateInMyScene(tutorialCanvasForPlayResultStage1Prefab).GetComponent<TutorialCanvasForPlayResultStage1>();
+            var tutorial = this.InstantiateInMyScene(tutorialCanvasForPlayResultStage1Prefab).GetComponent<TutorialCanvasForPlayResultStage1>();
             DOTween.Sequence()
                 .Append(clearCanvas.Animation(monsterMotionType))
                 .AppendCallback(() => {

@@ -216,7 +216,7 @@ public class PlaySceneManager : BaseSceneManager, ITutorialDelegate {
     }
     void BackToHome() {
         var data = new StageSelectSceneDataPacker(currentStageNo);
-        var sweepColor = isLightColorStage ? Sweeper.Color.LightGray : Sweeper.Color.DarkGray;
+        var sweepColor = isLightColorStage ? Sweeper.Color.light : Sweeper.Color.dark;
         SingletonMonoBehaviour<TransitionManager>.Instance.MoveTo(TransitionManager.Scene.StageSelectScene, Sweeper.Direction.toRight, sweepColor, data);
     }
     void MoveToResult() {

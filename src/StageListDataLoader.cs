@@ -40,7 +40,7 @@ public struct StageData
         get
         {
             // Looping stages use the dark theme; all others use the bright one.
-            return isLoopingField ? UISettings.ColorTheme.Dark : UISettings.ColorTheme.Bright;
+            return isLoopingField ? UISettings.ColorTheme.Dark : UISettings.ColorTheme.Light;
         }
     }
 }
@@ -99,7 +99,7 @@ public class StageListDataLoader : SingletonMonoBehaviour<StageListDataLoader>
 
     private StageListCellData ToListCellData(StageData data, int currentStageProgress)
     {
-        var viewType = data.isLoopingField ? StageListViewType.Desert : StageListViewType.Forest;
+        var viewType = data.isLoopingField ? StageListViewType.Dark : StageListViewType.Light;
         return new StageListCellData
         {
             stageNumber = data.stageNo,
@@ -115,7 +115,7 @@ public class StageListDataLoader : SingletonMonoBehaviour<StageListDataLoader>
         // Forest and desert stages keep separate counters, so each kind cycles through the four
         // planets on its own. The counters are never reset, so calling MakeData again continues
         // the cycle.
-        return (int)viewType == (int)StageListViewType.Forest
+        return (int)viewType == (int)StageListViewType.Light
             ? planetTypes[lightStageCount++ % planetTypes.Length]
             : planetTypes[darkStageCount++ % planetTypes.Length];
     }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
@@ -46,7 +47,7 @@ public class StageNumberCanvas : MonoBehaviour
     /// sweeper's trailing edge clears the screen too. Emits once on completion, and disposing does
     /// not stop the tween.
     /// </summary>
-    public UniRx.IObservable<Unit> PlaySweepAnimation()
+    public IObservable<Unit> PlaySweepAnimation()
     {
         return Observable.Create<Unit>(observer =>
         {

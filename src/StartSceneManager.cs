@@ -40,7 +40,8 @@ public class StartSceneManager : BaseSceneManager
 
     SingletonMonoBehaviour<BannerAdLoader>.Instance.ShowFooterBanner();
     SingletonMonoBehaviour<MovieAdLoader>.Instance.Preload();
-    MoveToStageSelectScene();
+    if (SmartPassUtil.IsSmartPassApp()) AutholizeALML(MoveToStageSelectScene);
+    else MoveToStageSelectScene();
   }
 
   public void HandleFoxTrackComplete(object sender, System.EventArgs args) {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using UniRx;
@@ -118,7 +119,7 @@ public class TransitionManager : SingletonMonoBehaviour<TransitionManager>
 
         // baseValue is the screen edge the wipe starts from: +width/2 for Right, -width/2
         // otherwise.
-        float baseValue = direction == Sweeper.Direction.Right ? UISettings.width * 0.5f : UISettings.width * -0.5f;
+        float baseValue = direction == Sweeper.Direction.toRight ? UISettings.width * 0.5f : UISettings.width * -0.5f;
         fromMask.transform.localScale = new Vector3(0, UISettings.height, 1);
         fromMask.transform.position = new Vector3(0, 0, -100f);
         toMask.transform.localScale = new Vector3(UISettings.width, UISettings.height, 1);

@@ -1,0 +1,4 @@
+public enum AlmlError {
+    SYTEM_ERROR,
+    NOT_JOINED,
+}

@@ -1,0 +1,6 @@
+using System;
+
+public interface ITutorialDelegate
+{
+    IObservable<bool> OnSwitchTutorialVisibility { get; }
+}

@@ -1,0 +1,61 @@
+// Stand-ins for the ad plugins' loaders BannerAdLoader and MovieAdLoader (game singletons, created
+// on first use by SingletonMonoBehaviour.Instance): they show no ad, they report each call, and an
+// interstitial or movie "closes" on the next frame (a coroutine of the loader), when its callback runs.
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class BannerAdLoader : SingletonMonoBehaviour<BannerAdLoader>
+{
+	public bool footerBannerVisible;
+
+	public void ShowFooterBanner()
+	{
+		footerBannerVisible = true;
+		Engine.Report("[ads] ShowFooterBanner");
+	}
+
+	public void HideFooterBanner()
+	{
+		footerBannerVisible = false;
+		Engine.Report("[ads] HideFooterBanner");
+	}
+
+	public void ShowInterstitial(Action onClosed)
+	{
+		Engine.Report("[ads] ShowInterstitial");
+		StartCoroutine(CloseNextFrame("interstitial", onClosed));
+	}
+
+	IEnumerator CloseNextFrame(string ad, Action onClosed)
+	{
+		yield return null;
+		Engine.Report("[ads] " + ad + " closed");
+		if (onClosed != null) onClosed();
+	}
+}
+
+public class MovieAdLoader : SingletonMonoBehaviour<MovieAdLoader>
+{
+	public bool loaded;
+
+	public void Preload()
+	{
+		loaded = true;
+		Engine.Report("[ads] Preload movie");
+	}
+
+	public void Show(Action onClosed)
+	{
+		Engine.Report("[ads] Show movie");
+		loaded = false;
+		StartCoroutine(CloseNextFrame("movie", onClosed));
+	}
+
+	IEnumerator CloseNextFrame(string ad, Action onClosed)
+	{
+		yield return null;
+		Engine.Report("[ads] " + ad + " closed");
+		if (onClosed != null) onClosed();
+	}
+}

@@ -1,0 +1,136 @@
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: the component side of a
+// GameObject, enabled state, coroutines and Invoke, all run by the frame loop in Engine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		[NonSerialized] GameObject owner;
+		[NonSerialized] internal bool awoken, started;
+		internal void Bind(GameObject go) { owner = go; }
+
+		public GameObject gameObject { get { return owner; } }
+		public Transform transform { get { return owner.transform; } }
+		public override string name { get { return owner.name; } set { owner.name = value; } }
+		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+
+		public T GetComponent<T>() { return owner.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return owner.GetComponent(type); }
+		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+		public bool CompareTag(string t) { return owner.CompareTag(t); }
+	}
+
+	public class Behaviour : Component
+	{
+		[NonSerialized] internal bool isEnabled = true;
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (isEnabled == value) return;
+				isEnabled = value;
+				if (Engine.Suspend > 0 || !gameObject.activeInHierarchy || !Engine.IsLive(gameObject)) return;
+				if (value) Engine.Wake(this); else Engine.Call(this, "OnDisable");
+			}
+		}
+		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		[NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			var co = new Coroutine(this, routine);
+			coroutines.Add(co);
+			co.MoveNext();
+			return co;
+		}
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			var m = Engine.FindMessage(GetType(), methodName);
+			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+			var co = StartCoroutine(routine);
+			co.methodName = methodName;
+			return co;
+		}
+		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
+		public void StopCoroutine(string methodName) { foreach (var co in coroutines.ToArray()) if (co.methodName == methodName) co.Stop(); }
+		public void StopAllCoroutines() { foreach (var co in coroutines.ToArray()) co.Stop(); }
+
+		public void Invoke(string methodName, float time)
+		{
+			StartCoroutine(InvokeLater(methodName, time));
+		}
+		IEnumerator InvokeLater(string methodName, float time)
+		{
+			yield return new WaitForSeconds(time);
+			Engine.Call(this, methodName);
+		}
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	public class YieldInstruction { }
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+	// A running coroutine: nested enumerators run inside it; it waits a frame on null, for the time of
+	// a WaitForSeconds, and while a yielded object (AsyncOperation, WWW) reports isDone false.
+	public sealed class Coroutine : YieldInstruction
+	{
+		readonly MonoBehaviour owner;
+		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		object waitingFor;
+		float resumeAt;
+		internal string methodName;
+		internal int lastFrame = -1;
+		public bool finished { get; private set; }
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
+
+		internal void Stop() { finished = true; owner.coroutines.Remove(this); }
+
+		internal bool Waiting()
+		{
+			if (lastFrame == Time.frameCount) return true;
+			if (waitingFor == null) return false;
+			if (waitingFor is WaitForSeconds) return Time.time < resumeAt;
+			if (waitingFor is Coroutine c) return !c.finished;
+			var isDone = waitingFor.GetType().GetProperty("isDone");
+			return isDone != null && !(bool)isDone.GetValue(waitingFor);
+		}
+
+		internal void MoveNext()
+		{
+			lastFrame = Time.frameCount;
+			while (!finished)
+			{
+				if (stack.Count == 0) { Stop(); return; }
+				IEnumerator top = stack.Peek();
+				if (!top.MoveNext()) { stack.Pop(); continue; }
+				object y = top.Current;
+				if (y is IEnumerator nested) { stack.Push(nested); continue; }
+				waitingFor = y;
+				if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
+				return;
+			}
+		}
+	}
+}

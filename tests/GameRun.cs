@@ -1,0 +1,46 @@
+// The tests' one helper: a fresh game on its own data folder, booted through the example's
+// builders and driven with the example's typed commands.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class GameRun : IDisposable
+{
+	public readonly Player Player = new Player();
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	// progress and agreed preset the saved state, as a returning player's device would hold it.
+	public GameRun(string scene = null, int progress = 0, bool agreed = true)
+	{
+		Engine.Reset();
+		Application.persistentDataPath = DataPath;
+		UserData.StageProgress = progress;
+		UserData.IsAgreedTerms = agreed;
+		if (scene != null) Boot(scene);
+	}
+
+	public void Boot(string scene) { Player.Boot(scene); }
+
+	public GameRun Do(params string[] commands)
+	{
+		foreach (string c in commands) Player.Execute(c);
+		Assert.Empty(Engine.Errors);
+		return this;
+	}
+
+	public static GameObject Find(string name) { return Player.Find(name); }
+	public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
+	public static bool Has(string name) { return Engine.LiveObjects().Any(go => go.name == name && go.activeInHierarchy); }
+	public static string ActiveScene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+	public static bool Asked(string prefix) { return Engine.Reports.Any(r => r.StartsWith(prefix)); }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+	}
+}
