@@ -43,12 +43,12 @@ public static class GridSystem
     }
 
     /// <summary>
-    /// Snaps to the nearest grid point, so it undoes GridPointToPosition exactly.
+    /// The inverse of GridPointToPosition; a position between grid points (a circle's outline, a
+    /// block's centre) keeps its fraction.
     /// </summary>
     public static Vector2 PositionToGridPoint(Vector2 position)
     {
-        var gridPoint = position / GridSize + CenterGridPoint;
-        return new Vector2(Mathf.Round(gridPoint.x), Mathf.Round(gridPoint.y));
+        return position / GridSize + CenterGridPoint;
     }
 
     public static Vector2[] CalcDiffGridPoints(Vector2[] gridPoints, Vector2 diff)

@@ -312,6 +312,8 @@ namespace DG.Tweening
 				count++;
 			}
 			active.Clear();
+			Engine.FrameUpdate -= Update;
+			hooked = false;
 			return count;
 		}
 

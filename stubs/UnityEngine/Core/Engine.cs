@@ -203,8 +203,11 @@ namespace UnityEngine
 			Reports.Clear();
 			Errors.Clear();
 			HasQuit = false;
+			FrameUpdate = null;
+			DG.Tweening.DOTween.KillAll();
 			SceneManager.Reset();
 			Time.Reset();
+			Screen.SetResolution(640, 1136, true);
 		}
 	}
 }

@@ -64,9 +64,10 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get { return 640; } }
-		public static int height { get { return 1136; } }
+		public static int width { get; private set; } = 640;
+		public static int height { get; private set; } = 1136;
 		public static float dpi { get { return 320f; } }
+		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 	}
 
 	public static class Debug

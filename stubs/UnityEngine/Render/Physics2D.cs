@@ -199,13 +199,13 @@ namespace UnityEngine
 		public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance) { return CircleCast(origin, radius, direction, distance, DefaultRaycastLayers); }
 
 		// The circle is swept from origin along direction; the first enabled collider it touches is
-		// reported (one already touching at the origin first of all).
+		// reported (those already touching at the origin first, the deepest of them first).
 		public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask)
 		{
 			Vector2 dir = direction.magnitude > 0 ? direction.normalized : Vector2.zero;
 			float length = dir == Vector2.zero ? 0f : Math.Min(distance, FarAway);
 			var best = new RaycastHit2D();
-			float bestT = float.MaxValue;
+			float bestT = float.MaxValue, bestGap = float.MaxValue;
 			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
@@ -215,9 +215,10 @@ namespace UnityEngine
 					float gap = c.Distance(origin + dir * t, out Vector2 closest) - radius;
 					if (gap <= 1e-4f)
 					{
-						if (t < bestT)
+						if (t < bestT || t == bestT && gap < bestGap)
 						{
 							bestT = t;
+							bestGap = gap;
 							Vector2 centre = origin + dir * t;
 							Vector2 away = centre - closest;
 							best = new RaycastHit2D
