@@ -53,11 +53,11 @@ public class ServiceTests
 		{
 			LoadingView.Instance.Show();
 			run.Do("wait 0.5");
-			var group = GameRun.Get<CanvasGroup>("LoadingView");
+			var group = GameRun.Get<CanvasGroup>("canvasGroup");
 			Assert.Equal(1f, group.alpha);
 			LoadingView.Instance.Hide();
 			run.Do("wait 0.5");
-			Assert.False(GameRun.Has("LoadingView"));
+			Assert.False(GameRun.Has("canvasGroup"));
 
 			CommonView.Instance.SetHeightForAdRect(50f);
 			Assert.Equal(50f, GameRun.Get<RectTransform>("rectForAd").sizeDelta.y);

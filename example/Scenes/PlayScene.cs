@@ -64,8 +64,8 @@ public static partial class Scenes
 		RectTransform mp = Canvas("MonsterPictureCanvas", layer);
 		mp.gameObject.AddComponent<CanvasGroup>();
 		Image backLayerImage = Fill(Widget<Image>("backLayerImage", mp, 0f, 0f, 0f, 0f));
-		// The play button's image and text are lifted for the ad on their own, so they are its children.
 		Button backButton = LabelButton("backButton", mp, null, -130f, 250f, 40f, 40f);
+		// The ad lift moves the play button's image and its text each on its own: both are its children.
 		Button playButton = Widget<Button>("playButton", mp, 0f, -200f, 160f, 50f);
 		playButton.image = Fill(Widget<Image>("playButtonImage", playButton.transform, 0f, 0f, 0f, 0f));
 		Wiring.Add<MonsterPictureCanvas>(mp.gameObject,
