@@ -12,11 +12,16 @@ public sealed class GameRun : IDisposable
 {
 	public readonly Player Player = new Player();
 	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	// The editor saves under the Desktop folder, which it reads once per process: one temp folder
+	// serves every test, made before the editor is touched and emptied after each test.
+	public static readonly string Desktop = Path.Combine(Path.GetTempPath(), "game-desktop-" + Environment.ProcessId);
+	static GameRun() { Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Desktop); }
 
 	// progress and agreed preset the saved state, as a returning player's device would hold it.
 	public GameRun(string scene = null, int progress = 0, bool agreed = true)
 	{
 		Engine.Reset();
+		Directory.CreateDirectory(Desktop);
 		Application.persistentDataPath = DataPath;
 		UserData.StageProgress = progress;
 		UserData.IsAgreedTerms = agreed;
@@ -42,5 +47,6 @@ public sealed class GameRun : IDisposable
 	{
 		Engine.Reset();
 		if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+		Directory.Delete(Desktop, true);
 	}
 }

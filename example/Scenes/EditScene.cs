@@ -27,7 +27,7 @@ public static partial class Scenes
 		moveMarker.GetComponent<CircleCollider2D>().radius = GridSystem.GridSize * 0.5f;
 		GameObject rotateMarker = Engine.NewPrefab("RotateMarker", typeof(SpriteRenderer));
 		GameObject block = Engine.NewPrefab("EditBlock", typeof(MeshFilter), typeof(MeshRenderer), typeof(PolygonCollider2D), typeof(ObservableEventTrigger), typeof(MeshMetaOnGrid),
-			typeof(EditBlock), typeof(BlockTypeChangeable), typeof(DraggableOnGrid), typeof(RemovableOnGrid), typeof(RotatableOnGrid), typeof(AutoMovableOnGrid), typeof(AutoRotatableOnGrid), typeof(Outline));
+			typeof(EditBlock), typeof(DraggableOnGrid), typeof(RemovableOnGrid), typeof(BlockTypeChangeable), typeof(RotatableOnGrid), typeof(AutoMovableOnGrid), typeof(AutoRotatableOnGrid), typeof(Outline));
 		foreach (MonoBehaviour script in moveMarker.GetComponents<MonoBehaviour>().Concat(block.GetComponents<MonoBehaviour>()))
 			Wiring.Wire(script, "moveMarkerPrefab", moveMarker, "rotateMarkerPrefab", rotateMarker);
 
