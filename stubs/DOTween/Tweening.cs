@@ -115,9 +115,8 @@ namespace DG.Tweening
 			Kill();
 		}
 
-		public virtual void Kill(bool complete = false)
+		public virtual void Kill()
 		{
-			if (complete) Complete();
 			killed = true;
 		}
 	}
@@ -237,9 +236,9 @@ namespace DG.Tweening
 			}
 		}
 
-		public override void Kill(bool complete = false)
+		public override void Kill()
 		{
-			base.Kill(complete);
+			base.Kill();
 			foreach (Item item in items)
 				if (item.tween != null) item.tween.Kill();
 		}
@@ -302,13 +301,13 @@ namespace DG.Tweening
 		}
 
 		// Kills every tween; tests call it to start from a clean state.
-		public static int KillAll(bool complete = false)
+		public static int KillAll()
 		{
 			int count = 0;
 			foreach (Tween t in active.ToArray())
 			{
 				if (t.killed) continue;
-				t.Kill(complete);
+				t.Kill();
 				count++;
 			}
 			active.Clear();

@@ -19,9 +19,7 @@ namespace EnhancedUI.EnhancedScroller
 	public class EnhancedScrollerCellView : MonoBehaviour
 	{
 		public string cellIdentifier;
-		[NonSerialized] public int cellIndex;
 		[NonSerialized] public int dataIndex;
-		[NonSerialized] public bool active;
 	}
 
 	public class EnhancedScroller : MonoBehaviour
@@ -33,7 +31,6 @@ namespace EnhancedUI.EnhancedScroller
 		float contentSize, scrollPosition;
 
 		public IEnhancedScrollerDelegate Delegate { get; set; }
-		public int NumberOfCells { get { return cellSizes.Count; } }
 		public float ScrollRectSize { get { var rt = transform as RectTransform; return rt != null ? rt.rect.height : 0f; } }
 		public float ScrollSize { get { return Math.Max(0f, contentSize - ScrollRectSize); } }
 		// The data index of the last JumpToDataIndex (-1 before any), for the example's screen.
@@ -54,7 +51,6 @@ namespace EnhancedUI.EnhancedScroller
 			foreach (EnhancedScrollerCellView cell in activeCells)
 			{
 				if (!cell) continue;
-				cell.active = false;
 				cell.gameObject.SetActive(false);
 				recycledCells.Add(cell);
 			}
@@ -74,8 +70,6 @@ namespace EnhancedUI.EnhancedScroller
 			{
 				EnhancedScrollerCellView cell = Delegate.GetCellView(this, i, i);
 				cell.dataIndex = i;
-				cell.cellIndex = i;
-				cell.active = true;
 				activeCells.Add(cell);
 			}
 			ScrollPosition = scrollPositionFactor * ScrollSize;

@@ -7,17 +7,13 @@ using UnityEngine;
 
 public class BannerAdLoader : SingletonMonoBehaviour<BannerAdLoader>
 {
-	public bool footerBannerVisible;
-
 	public void ShowFooterBanner()
 	{
-		footerBannerVisible = true;
 		Engine.Report("[ads] ShowFooterBanner");
 	}
 
 	public void HideFooterBanner()
 	{
-		footerBannerVisible = false;
 		Engine.Report("[ads] HideFooterBanner");
 	}
 
@@ -37,18 +33,14 @@ public class BannerAdLoader : SingletonMonoBehaviour<BannerAdLoader>
 
 public class MovieAdLoader : SingletonMonoBehaviour<MovieAdLoader>
 {
-	public bool loaded;
-
 	public void Preload()
 	{
-		loaded = true;
 		Engine.Report("[ads] Preload movie");
 	}
 
 	public void Show(Action onClosed)
 	{
 		Engine.Report("[ads] Show movie");
-		loaded = false;
 		StartCoroutine(CloseNextFrame("movie", onClosed));
 	}
 

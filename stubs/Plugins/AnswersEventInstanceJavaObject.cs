@@ -7,10 +7,5 @@ namespace Fabric.Answers.Internal
 	class AnswersEventInstanceJavaObject
 	{
 		public AndroidJavaObject javaObject;
-
-		public AnswersEventInstanceJavaObject(string eventName)
-		{
-			javaObject = new AndroidJavaObject("com.crashlytics.android.answers.CustomEvent", eventName);
-		}
 	}
 }

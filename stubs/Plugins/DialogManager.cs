@@ -8,7 +8,6 @@ public class DialogManager : SingletonMonoBehaviour<DialogManager>
 	public string decideLabel = "";
 	public string cancelLabel = "";
 	public string closeLabel = "";
-	public string openMessage;
 
 	Action<bool> pending;
 
@@ -24,20 +23,14 @@ public class DialogManager : SingletonMonoBehaviour<DialogManager>
 
 	public void ShowSelectDialog(string message, bool cancelable, Action<bool> callback)
 	{
-		Open(message, callback);
+		pending = callback;
 		Engine.Report("[dialog] ShowSelectDialog " + message + " (" + decideLabel + " / " + cancelLabel + ")");
 	}
 
 	public void ShowSubmitDialog(string message, bool cancelable, Action<bool> callback)
 	{
-		Open(message, callback);
-		Engine.Report("[dialog] ShowSubmitDialog " + message + " (" + closeLabel + ")");
-	}
-
-	void Open(string message, Action<bool> callback)
-	{
-		openMessage = message;
 		pending = callback;
+		Engine.Report("[dialog] ShowSubmitDialog " + message + " (" + closeLabel + ")");
 	}
 
 	// Stand-in hook: the person's answer to the open dialog (yes = the decide or submit button).
@@ -51,7 +44,6 @@ public class DialogManager : SingletonMonoBehaviour<DialogManager>
 		}
 		var callback = manager.pending;
 		manager.pending = null;
-		manager.openMessage = null;
 		Engine.Report("[dialog] answer " + (yes ? "yes" : "no"));
 		callback(yes);
 	}

@@ -1,6 +1,6 @@
 // Stand-ins for the Java side of the Android plugins that the game reaches through
 // AndroidJavaClass/AndroidJavaObject: the licence manager named in AlmlManager, and Fabric's
-// Answers with its custom event. NativePlugins.RegisterJavaClasses() maps their Java class names
+// Answers. NativePlugins.RegisterJavaClasses() maps their Java class names
 // to these C# classes; the example (and the tests) call it once at start.
 using UnityEngine;
 
@@ -10,7 +10,6 @@ public static class NativePlugins
 	{
 		AndroidJavaObject.RegisterClass("jp.co.welbelia.fez.almlmanagerunity.AlmlManagerUnity", typeof(JavaStandIns.AlmlManagerUnity));
 		AndroidJavaObject.RegisterClass("com.crashlytics.android.answers.Answers", typeof(JavaStandIns.Answers));
-		AndroidJavaObject.RegisterClass("com.crashlytics.android.answers.CustomEvent", typeof(JavaStandIns.CustomEvent));
 	}
 }
 
@@ -64,7 +63,7 @@ namespace JavaStandIns
 		}
 	}
 
-	// Fabric Answers' shared instance: it only reports the events it is asked to log.
+	// Fabric Answers' shared instance.
 	public class Answers
 	{
 		static Answers instance = new Answers();
@@ -72,21 +71,6 @@ namespace JavaStandIns
 		public static Answers getInstance()
 		{
 			return instance;
-		}
-
-		public void logCustom(CustomEvent e)
-		{
-			Engine.Report("[answers] logCustom " + e.name);
-		}
-	}
-
-	public class CustomEvent
-	{
-		public string name;
-
-		public CustomEvent(string name)
-		{
-			this.name = name;
 		}
 	}
 }

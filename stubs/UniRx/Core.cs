@@ -18,7 +18,7 @@ namespace UniRx
 
 	// Hands every value to the observers subscribed at that moment; OnCompleted or OnError ends it,
 	// and later subscribers get the end at once.
-	public sealed class Subject<T> : IObservable<T>, IObserver<T>, IDisposable
+	public sealed class Subject<T> : IObservable<T>, IObserver<T>
 	{
 		sealed class Entry : IDisposable
 		{
@@ -71,12 +71,6 @@ namespace UniRx
 			var entry = new Entry { observer = observer, owner = this };
 			entries.Add(entry);
 			return entry;
-		}
-
-		public void Dispose()
-		{
-			stopped = true;
-			Drain();
 		}
 
 		Entry[] Drain()

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: the component side of a
-// GameObject, enabled state, coroutines and Invoke, all run by the frame loop in Engine.
+// GameObject, enabled state and coroutines, all run by the frame loop in Engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,18 +15,9 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public bool CompareTag(string t) { return owner.CompareTag(t); }
 	}
 
 	public class Behaviour : Component
@@ -57,49 +48,24 @@ namespace UnityEngine
 			co.MoveNext();
 			return co;
 		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			var m = Engine.FindMessage(GetType(), methodName);
 			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			var co = StartCoroutine(routine);
-			co.methodName = methodName;
-			return co;
+			return StartCoroutine(routine);
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(string methodName) { foreach (var co in coroutines.ToArray()) if (co.methodName == methodName) co.Stop(); }
 		public void StopAllCoroutines() { foreach (var co in coroutines.ToArray()) co.Stop(); }
-
-		public void Invoke(string methodName, float time)
-		{
-			StartCoroutine(InvokeLater(methodName, time));
-		}
-		IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Engine.Call(this, methodName);
-		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	// A running coroutine: nested enumerators run inside it; it waits a frame on null, for the time of
-	// a WaitForSeconds, and while a yielded object (AsyncOperation, WWW) reports isDone false.
+	// A running coroutine: nested enumerators run inside it; it waits a frame on null, and while a
+	// yielded object (a WWW) reports isDone false.
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object waitingFor;
-		float resumeAt;
-		internal string methodName;
 		internal int lastFrame = -1;
 		public bool finished { get; private set; }
 
@@ -111,8 +77,6 @@ namespace UnityEngine
 		{
 			if (lastFrame == Time.frameCount) return true;
 			if (waitingFor == null) return false;
-			if (waitingFor is WaitForSeconds) return Time.time < resumeAt;
-			if (waitingFor is Coroutine c) return !c.finished;
 			var isDone = waitingFor.GetType().GetProperty("isDone");
 			return isDone != null && !(bool)isDone.GetValue(waitingFor);
 		}
@@ -128,7 +92,6 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				waitingFor = y;
-				if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
 				return;
 			}
 		}

@@ -37,7 +37,7 @@ namespace UnityEngine
 			Object loaded = null;
 			if (type.IsAssignableFrom(typeof(TextAsset)) && (file.EndsWith(".json") || file.EndsWith(".txt")))
 				loaded = new TextAsset(File.ReadAllText(file));
-			else if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object))
+			else if (type == typeof(Texture2D) || type == typeof(Object))
 			{
 				var texture = new Texture2D(2, 2);
 				texture.LoadImage(File.ReadAllBytes(file));
@@ -101,7 +101,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
 		public static string ToJson(object obj, bool prettyPrint) { return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : options); }
 		public static T FromJson<T>(string json) { return (T)JsonSerializer.Deserialize(json, typeof(T), options); }
 	}

@@ -86,8 +86,6 @@ namespace UnityEngine
 			}
 			if (FrameUpdate != null)
 				foreach (Action a in FrameUpdate.GetInvocationList().Cast<Action>()) Guard(a);
-			foreach (Component c in live)
-				if (Runnable(c) && c.started) Call(c, "LateUpdate");
 			foreach (var pair in destroyQueue.ToList())
 			{
 				if (pair.Value > Time.time + 1e-5f) continue;

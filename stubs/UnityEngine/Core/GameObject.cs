@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 		public GameObject gameObject { get { return this; } }
 
 		public GameObject() : this("New Game Object") { }
@@ -94,32 +93,19 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && c); }
 		public T[] GetComponents<T>() { return components.Where(c => c is T && c).Cast<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T GetComponentInChildren<T>()
 		{
 			var found = new List<T>();
-			Collect(this, includeInactive, found);
-			return found.ToArray();
+			Collect(this, found);
+			return found.FirstOrDefault();
 		}
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+		static void Collect<T>(GameObject go, List<T> found)
 		{
-			if (!includeInactive && !go.activeInHierarchy) return;
+			if (!go.activeInHierarchy) return;
 			found.AddRange(go.GetComponents<T>());
-			foreach (Transform child in go.transform.children.ToList()) Collect(child.gameObject, includeInactive, found);
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
+			foreach (Transform child in go.transform.children.ToList()) Collect(child.gameObject, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToList())
@@ -130,8 +116,6 @@ namespace UnityEngine
 				m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
 			}
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string name)
 		{

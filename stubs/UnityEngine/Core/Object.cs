@@ -17,7 +17,6 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public int GetInstanceID() { return instanceId; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override int GetHashCode() { return instanceId; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
@@ -37,7 +36,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, Time.time + t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -45,19 +43,16 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.MoveToScene(SceneManagement.SceneManager.dontDestroyScene);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static Object Instantiate(Object original) { return Instantiate(original, null); }
-		public static Object Instantiate(Object original, Transform parent)
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+		public static Object Instantiate(Object original)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Cloner.Clone(source, parent);
+			GameObject copy = Cloner.Clone(source);
 			if (original is GameObject) return copy;
 			return copy.GetComponent(original.GetType());
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -77,14 +72,14 @@ namespace UnityEngine
 	// a scene file would hold are copied, and references into the copied hierarchy are redirected.
 	static class Cloner
 	{
-		public static GameObject Clone(GameObject source, Transform parent)
+		public static GameObject Clone(GameObject source)
 		{
 			var map = new Dictionary<Object, Object>();
 			Engine.Suspend++;
 			GameObject copy;
 			try
 			{
-				copy = CopyObject(source, parent, map);
+				copy = CopyObject(source, null, map);
 				foreach (var pair in map)
 					if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
 			}
@@ -97,7 +92,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(map.Count == 0 ? source.name + "(Clone)" : source.name);
 			copy.layer = source.layer;
-			copy.tag = source.tag;
 			copy.SetActiveSilently(source.activeSelf);
 			map[source] = copy;
 			if (source.transform is RectTransform && !(copy.transform is RectTransform)) copy.UseRectTransform();
@@ -176,7 +170,5 @@ namespace UnityEngine
 	{
 		public readonly Type[] types;
 		public RequireComponent(Type type) { types = new[] { type }; }
-		public RequireComponent(Type type, Type type2) { types = new[] { type, type2 }; }
-		public RequireComponent(Type type, Type type2, Type type3) { types = new[] { type, type2, type3 }; }
 	}
 }

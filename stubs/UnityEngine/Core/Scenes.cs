@@ -9,8 +9,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal string sceneName;
-		internal bool single;
-		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
 	}
@@ -31,13 +29,11 @@ namespace UnityEngine.SceneManagement
 		readonly SceneData data;
 		internal Scene(SceneData data) { this.data = data; }
 		public string name { get { return data?.name; } }
-		public bool isLoaded { get { return data != null && data.loaded; } }
-		public bool IsValid() { return data != null; }
 		public GameObject[] GetRootGameObjects() { return data.roots.Where(go => go).ToArray(); }
 		internal SceneData Data { get { return data; } }
 	}
 
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Additive = 1 }
 
 	public static class SceneManager
 	{
@@ -73,7 +69,7 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
-			var op = new AsyncOperation { sceneName = sceneName, single = mode == LoadSceneMode.Single };
+			var op = new AsyncOperation { sceneName = sceneName };
 			operations.Add(op);
 			return op;
 		}
@@ -82,7 +78,7 @@ namespace UnityEngine.SceneManagement
 		{
 			SceneData scene = loaded.FirstOrDefault(s => s.name == sceneName);
 			if (scene != null) Unload(scene);
-			return new AsyncOperation { isDone = true, progress = 1f };
+			return new AsyncOperation { progress = 1f };
 		}
 
 		public static void MoveGameObjectToScene(GameObject go, Scene scene) { go.MoveToScene(scene.Data); }
@@ -93,9 +89,8 @@ namespace UnityEngine.SceneManagement
 			{
 				if (!op.allowSceneActivation) { op.progress = Mathf.Min(0.9f, op.progress + 0.45f); continue; }
 				operations.Remove(op);
-				Load(op.sceneName, op.single);
+				Load(op.sceneName, false);
 				op.progress = 1f;
-				op.isDone = true;
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		static readonly List<EventSystem> systems = new List<EventSystem>();
-		static readonly PointerEventData[] pointers = new PointerEventData[3];
+		static readonly PointerEventData[] pointers = new PointerEventData[2];
 		static Vector2 lastPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 
 		// Unity's default: the pointer has to move this many pixels from the press before a drag begins.
@@ -24,10 +24,6 @@ namespace UnityEngine.EventSystems
 			{
 				systems.RemoveAll(s => s == null);
 				return systems.Count > 0 ? systems[0] : null;
-			}
-			set
-			{
-				if (systems.Remove(value)) systems.Insert(0, value);
 			}
 		}
 
@@ -73,8 +69,8 @@ namespace UnityEngine.EventSystems
 			GameObject target = HandlerOf<IPointerClickHandler>(go);
 			var data = new PointerEventData(current)
 			{
-				pointerId = -1, button = PointerEventData.InputButton.Left, position = lastPosition,
-				pressPosition = lastPosition, eligibleForClick = true, pointerPress = target, rawPointerPress = go
+				button = PointerEventData.InputButton.Left, position = lastPosition,
+				pressPosition = lastPosition, eligibleForClick = true, pointerPress = target
 			};
 			return Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
 		}
@@ -86,19 +82,19 @@ namespace UnityEngine.EventSystems
 			Hit best = null;
 			foreach (Graphic g in FindObjectsOfType<Graphic>())
 			{
-				if (!g.raycastTarget || !g.isActiveAndEnabled || BlockedByGroup(g.transform) || !g.ContainsWorldPoint(world)) continue;
+				if (!g.raycastTarget || !g.isActiveAndEnabled || !g.ContainsWorldPoint(world)) continue;
 				best = Best(best, new Hit(g.gameObject, 0, g.transform.root.position.z));
 			}
 			foreach (Collider2D c in FindObjectsOfType<Collider2D>())
 			{
-				if (!c.enabled || !HandlesAnything(c.gameObject) || BlockedByGroup(c.transform) || !c.OverlapPoint(world)) continue;
+				if (!c.enabled || !HandlesAnything(c.gameObject) || !c.OverlapPoint(world)) continue;
 				best = Best(best, new Hit(c.gameObject, 1, c.transform.position.z));
 			}
 			foreach (MonoBehaviour m in FindObjectsOfType<MonoBehaviour>())
 			{
 				if (!(m is IEventSystemHandler) || m is UIBehaviour || !m.isActiveAndEnabled) continue;
 				GameObject go = m.gameObject;
-				if (go.GetComponent<Graphic>() != null || go.GetComponent<Collider2D>() != null || BlockedByGroup(go.transform)) continue;
+				if (go.GetComponent<Graphic>() != null || go.GetComponent<Collider2D>() != null) continue;
 				var rect = go.transform as RectTransform;
 				if (rect != null && !Graphic.RectContains(rect, world)) continue;
 				best = Best(best, new Hit(go, 2, 0f));
@@ -112,7 +108,7 @@ namespace UnityEngine.EventSystems
 		{
 			int i = (int)button;
 			if (pointers[i] == null)
-				pointers[i] = new PointerEventData(current) { button = button, pointerId = -1 - i, position = lastPosition };
+				pointers[i] = new PointerEventData(current) { button = button, position = lastPosition };
 			return pointers[i];
 		}
 
@@ -139,9 +135,7 @@ namespace UnityEngine.EventSystems
 			GameObject press = ExecuteHierarchy<IPointerDownHandler>(over, h => h.OnPointerDown(data));
 			if (press == null) press = HandlerOf<IPointerClickHandler>(over);
 			data.pointerPress = press;
-			data.rawPointerPress = over;
 			data.pointerDrag = HandlerOf<IDragHandler>(over);
-			if (data.pointerDrag != null) Execute<IInitializePotentialDragHandler>(data.pointerDrag, h => h.OnInitializePotentialDrag(data));
 		}
 
 		static void Release(PointerEventData data, GameObject over)
@@ -150,12 +144,8 @@ namespace UnityEngine.EventSystems
 			GameObject clickHandler = HandlerOf<IPointerClickHandler>(over);
 			if (data.eligibleForClick && data.pointerPress != null && data.pointerPress == clickHandler)
 				Execute<IPointerClickHandler>(data.pointerPress, h => h.OnPointerClick(data));
-			else if (data.pointerDrag != null && data.dragging)
-				ExecuteHierarchy<IDropHandler>(over, h => h.OnDrop(data));
 			data.eligibleForClick = false;
 			data.pointerPress = null;
-			data.rawPointerPress = null;
-			if (data.pointerDrag != null && data.dragging) Execute<IEndDragHandler>(data.pointerDrag, h => h.OnEndDrag(data));
 			data.dragging = false;
 			data.pointerDrag = null;
 		}
@@ -167,7 +157,6 @@ namespace UnityEngine.EventSystems
 			{
 				float threshold = current.pixelDragThreshold;
 				if (data.useDragThreshold && (data.pressPosition - data.position).sqrMagnitude < threshold * threshold) return;
-				Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
 				data.dragging = true;
 			}
 			// A drag taken by another object than the pressed one ends the press without a click.
@@ -176,7 +165,6 @@ namespace UnityEngine.EventSystems
 				Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
 				data.eligibleForClick = false;
 				data.pointerPress = null;
-				data.rawPointerPress = null;
 			}
 			Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
 		}
@@ -267,15 +255,6 @@ namespace UnityEngine.EventSystems
 			// Without a camera the canvases still map the screen onto the 320 x 568 design space.
 			float scale = 568f / Screen.height;
 			return new Vector2((screenPixel.x - Screen.width * 0.5f) * scale, (screenPixel.y - Screen.height * 0.5f) * scale);
-		}
-
-		// A CanvasGroup with blocksRaycasts off takes its object and everything under it out of the hits.
-		static bool BlockedByGroup(Transform t)
-		{
-			for (; t != null; t = t.parent)
-				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-					if (g.enabled && !g.blocksRaycasts) return true;
-			return false;
 		}
 
 		// kind: 0 a UI graphic, 1 a collider, 2 a handler with neither (full screen, or its rect).

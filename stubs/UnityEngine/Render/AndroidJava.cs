@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AndroidJavaObject and AndroidJavaClass: there is no Java VM, so a Java
-// class name is mapped to a C# class (registered with RegisterClass, or one whose full name is the
-// Java name) and calls are made by reflection on its same-named public members. Java objects
-// handed back are wrapped in AndroidJavaObject, and wrapped ones passed in are unwrapped.
+// class name is mapped to a C# class (registered with RegisterClass) and calls are made by
+// reflection on its same-named public members. Java objects handed back are wrapped in
+// AndroidJavaObject, and wrapped ones passed in are unwrapped.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,23 +25,6 @@ namespace UnityEngine
 		// Stand-in hook: the C# class that plays the Java class javaName.
 		public static void RegisterClass(string javaName, Type csType) { classes[javaName] = csType; }
 
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			args = args ?? new object[0];
-			javaName = className;
-			type = Resolve(className);
-			ConstructorInfo[] ctors = type.GetConstructors();
-			foreach (ConstructorInfo ctor in ctors)
-			{
-				if (TryArguments(ctor, args, out object[] converted))
-				{
-					instance = ctor.Invoke(converted);
-					return;
-				}
-			}
-			throw new AndroidJavaException("java.lang.NoSuchMethodError: no constructor of " + className + " takes " + args.Length + " arguments");
-		}
-
 		internal AndroidJavaObject(string javaName, Type type, object instance)
 		{
 			this.javaName = javaName;
@@ -52,21 +35,13 @@ namespace UnityEngine
 		internal static Type Resolve(string className)
 		{
 			if (classes.TryGetValue(className, out Type t)) return t;
-			string csName = className.Replace('$', '+');
-			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				t = asm.GetType(csName);
-				if (t != null) return t;
-			}
 			throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
 		}
 
 		public void Call(string methodName, params object[] args) { Invoke(methodName, false, args); }
-		public T Call<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, false, args)); }
 		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, true, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, true, args)); }
-		public T Get<T>(string fieldName) { return Wrap<T>(Read(fieldName, false)); }
-		public T GetStatic<T>(string fieldName) { return Wrap<T>(Read(fieldName, true)); }
+		public T GetStatic<T>(string fieldName) { return Wrap<T>(Read(fieldName)); }
 
 		public void Dispose() { }
 
@@ -81,14 +56,10 @@ namespace UnityEngine
 			throw new AndroidJavaException("java.lang.NoSuchMethodError: " + javaName + "." + methodName + " with " + args.Length + " arguments");
 		}
 
-		object Read(string fieldName, bool isStatic)
+		object Read(string fieldName)
 		{
-			BindingFlags flags = BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance);
-			object target = isStatic ? null : instance;
-			FieldInfo f = type.GetField(fieldName, flags);
-			if (f != null) return f.GetValue(target);
-			PropertyInfo p = type.GetProperty(fieldName, flags);
-			if (p != null) return p.GetValue(target);
+			FieldInfo f = type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
+			if (f != null) return f.GetValue(null);
 			throw new AndroidJavaException("java.lang.NoSuchFieldError: " + javaName + "." + fieldName);
 		}
 
@@ -112,11 +83,6 @@ namespace UnityEngine
 			if (value is AndroidJavaObject wrapped && wrapped.instance != null && to.IsInstanceOfType(wrapped.instance))
 			{
 				result = wrapped.instance;
-				return true;
-			}
-			if (value.GetType().IsPrimitive && to.IsPrimitive)
-			{
-				result = Convert.ChangeType(value, to);
 				return true;
 			}
 			return false;

@@ -1,22 +1,15 @@
-// Stand-in for UnityEngine.Camera: keeps its settings, maps screen pixels to world points and back
-// (by default an orthographic camera showing the 320 x 568 design space, so on the 640 x 1136
+// Stand-in for UnityEngine.Camera: keeps its settings, maps screen pixels to world points
+// (an orthographic camera showing the 320 x 568 design space, so on the 640 x 1136
 // screen one world unit is two pixels), and Render clears its target texture to its background.
-using System;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
 	public sealed class Camera : Behaviour
 	{
-		float? fixedAspect;
-
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 284f;
-		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; } = new Color(49 / 255f, 77 / 255f, 121 / 255f, 0f);
@@ -24,13 +17,13 @@ namespace UnityEngine
 		public RenderTexture targetTexture { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
-		// The first enabled camera tagged MainCamera (or named "Main Camera"), else the first one.
+		// The first enabled camera named "Main Camera", else the first one.
 		public static Camera main
 		{
 			get
 			{
 				Camera[] all = FindObjectsOfType<Camera>();
-				return all.FirstOrDefault(c => c.CompareTag("MainCamera") || c.name == "Main Camera") ?? all.FirstOrDefault();
+				return all.FirstOrDefault(c => c.name == "Main Camera") ?? all.FirstOrDefault();
 			}
 		}
 
@@ -44,19 +37,10 @@ namespace UnityEngine
 				return new Rect(r.x * w, r.y * h, r.width * w, r.height * h);
 			}
 		}
-		public int pixelWidth { get { return (int)pixelRect.width; } }
-		public int pixelHeight { get { return (int)pixelRect.height; } }
 
 		public float aspect
 		{
-			get { return fixedAspect ?? pixelRect.width / pixelRect.height; }
-			set { fixedAspect = value; }
-		}
-		public void ResetAspect() { fixedAspect = null; }
-
-		float HalfHeightAt(float distance)
-		{
-			return orthographic ? orthographicSize : distance * MathF.Tan(fieldOfView * 0.5f * MathF.PI / 180f);
+			get { return pixelRect.width / pixelRect.height; }
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -64,18 +48,9 @@ namespace UnityEngine
 			Rect px = pixelRect;
 			float vx = (position.x - px.x) / px.width * 2f - 1f;
 			float vy = (position.y - px.y) / px.height * 2f - 1f;
-			float half = HalfHeightAt(position.z);
+			float half = orthographicSize;
 			var local = new Vector3(vx * half * aspect, vy * half, position.z);
 			return transform.position + transform.rotation * local;
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			Rect px = pixelRect;
-			float half = HalfHeightAt(local.z);
-			float vx = local.x / (half * aspect), vy = local.y / half;
-			return new Vector3(px.x + (vx + 1f) * 0.5f * px.width, px.y + (vy + 1f) * 0.5f * px.height, local.z);
 		}
 
 		// Nothing is drawn: rendering into a target texture only clears it as the clear flags say.

@@ -7,48 +7,28 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
+	public enum ForceMode2D { Impulse = 1 }
 
 	public abstract class Collider2D : Behaviour
 	{
 		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
 
-		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
-
-		// Distance from a world point to the shape's edge, negative inside; closest is the edge point.
-		internal abstract float Distance(Vector2 point, out Vector2 closest);
+		// Distance from a world point to the shape's edge, negative inside.
+		internal abstract float Distance(Vector2 point);
 
 		internal Vector2 ToWorld(Vector2 local) { return transform.TransformPoint(local + offset); }
 
 		public bool OverlapPoint(Vector2 point)
 		{
-			return Distance(point, out Vector2 _) <= 0f;
+			return Distance(point) <= 0f;
 		}
-
-		public Bounds bounds
-		{
-			get
-			{
-				float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-				foreach (Vector2 p in Outline())
-				{
-					minX = Math.Min(minX, p.x); maxX = Math.Max(maxX, p.x);
-					minY = Math.Min(minY, p.y); maxY = Math.Max(maxY, p.y);
-				}
-				if (minX > maxX) return new Bounds(transform.position, Vector3.zero);
-				return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2, transform.position.z), new Vector3(maxX - minX, maxY - minY, 0));
-			}
-		}
-
-		internal abstract IEnumerable<Vector2> Outline();
 
 		// Shared by the polygon shapes: edge distance, negated when the point is inside (even-odd).
-		internal static float PolygonDistance(List<Vector2[]> paths, Vector2 p, out Vector2 closest)
+		internal static float PolygonDistance(List<Vector2[]> paths, Vector2 p)
 		{
 			float best = float.MaxValue;
 			bool inside = false;
-			closest = p;
 			foreach (Vector2[] path in paths)
 			{
 				for (int i = 0, j = path.Length - 1; i < path.Length; j = i++)
@@ -60,7 +40,7 @@ namespace UnityEngine
 					float t = len > 0 ? Math.Clamp(Vector2.Dot(p - a, ab) / len, 0f, 1f) : 0f;
 					Vector2 q = a + ab * t;
 					float d = Vector2.Distance(p, q);
-					if (d < best) { best = d; closest = q; }
+					if (d < best) best = d;
 				}
 			}
 			return inside ? -best : best;
@@ -71,25 +51,10 @@ namespace UnityEngine
 	{
 		Vector2[][] paths = { new Vector2[0] };
 
-		public int pathCount
-		{
-			get { return paths.Length; }
-			set
-			{
-				Array.Resize(ref paths, value);
-				for (int i = 0; i < paths.Length; i++) if (paths[i] == null) paths[i] = new Vector2[0];
-			}
-		}
 		public Vector2[] points
 		{
 			get { return (Vector2[])paths[0].Clone(); }
 			set { paths[0] = (Vector2[])value.Clone(); }
-		}
-		public Vector2[] GetPath(int index) { return (Vector2[])paths[index].Clone(); }
-		public void SetPath(int index, Vector2[] points)
-		{
-			if (index >= paths.Length) pathCount = index + 1;
-			paths[index] = (Vector2[])points.Clone();
 		}
 
 		List<Vector2[]> WorldPaths()
@@ -104,8 +69,7 @@ namespace UnityEngine
 			return world;
 		}
 
-		internal override float Distance(Vector2 point, out Vector2 closest) { return PolygonDistance(WorldPaths(), point, out closest); }
-		internal override IEnumerable<Vector2> Outline() { foreach (Vector2[] p in WorldPaths()) foreach (Vector2 v in p) yield return v; }
+		internal override float Distance(Vector2 point) { return PolygonDistance(WorldPaths(), point); }
 	}
 
 	public sealed class BoxCollider2D : Collider2D
@@ -118,8 +82,7 @@ namespace UnityEngine
 			return new[] { ToWorld(new Vector2(-h.x, -h.y)), ToWorld(new Vector2(h.x, -h.y)), ToWorld(new Vector2(h.x, h.y)), ToWorld(new Vector2(-h.x, h.y)) };
 		}
 
-		internal override float Distance(Vector2 point, out Vector2 closest) { return PolygonDistance(new List<Vector2[]> { Corners() }, point, out closest); }
-		internal override IEnumerable<Vector2> Outline() { return Corners(); }
+		internal override float Distance(Vector2 point) { return PolygonDistance(new List<Vector2[]> { Corners() }, point); }
 	}
 
 	public sealed class CircleCollider2D : Collider2D
@@ -132,62 +95,35 @@ namespace UnityEngine
 			get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
 		}
 
-		internal override float Distance(Vector2 point, out Vector2 closest)
+		internal override float Distance(Vector2 point)
 		{
 			Vector2 c = Center, d = point - c;
 			float r = WorldRadius;
-			closest = c + (d.magnitude > 0 ? d.normalized : Vector2.right) * r;
 			return d.magnitude - r;
-		}
-		internal override IEnumerable<Vector2> Outline()
-		{
-			Vector2 c = Center;
-			float r = WorldRadius;
-			yield return c - new Vector2(r, r);
-			yield return c + new Vector2(r, r);
 		}
 	}
 
 	public sealed class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
-		public float angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
 		public float gravityScale { get; set; } = 1f;
-		public bool isKinematic { get; set; }
-		public bool simulated { get; set; } = true;
 
-		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			if (isKinematic) return;
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.deltaTime / mass;
+			velocity += force / mass;
 		}
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get; internal set; }
-		public Rigidbody2D otherRigidbody { get; internal set; }
-		public Vector2 relativeVelocity { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
-		public Vector2 centroid { get; internal set; }
-		public float distance { get; internal set; }
-		public float fraction { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public static class Physics2D
@@ -196,7 +132,6 @@ namespace UnityEngine
 		const float FarAway = 100000f;
 
 		public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction) { return CircleCast(origin, radius, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance) { return CircleCast(origin, radius, direction, distance, DefaultRaycastLayers); }
 
 		// The circle is swept from origin along direction; the first enabled collider it touches is
 		// reported (those already touching at the origin first, the deepest of them first).
@@ -212,24 +147,14 @@ namespace UnityEngine
 				float t = 0f;
 				for (int step = 0; step < 1000 && t <= length; step++)
 				{
-					float gap = c.Distance(origin + dir * t, out Vector2 closest) - radius;
+					float gap = c.Distance(origin + dir * t) - radius;
 					if (gap <= 1e-4f)
 					{
 						if (t < bestT || t == bestT && gap < bestGap)
 						{
 							bestT = t;
 							bestGap = gap;
-							Vector2 centre = origin + dir * t;
-							Vector2 away = centre - closest;
-							best = new RaycastHit2D
-							{
-								collider = c,
-								point = closest,
-								normal = away.magnitude > 0 ? away.normalized : -dir,
-								centroid = centre,
-								distance = t,
-								fraction = length > 0 ? t / length : 0f,
-							};
+							best = new RaycastHit2D { collider = c };
 						}
 						break;
 					}
@@ -243,8 +168,8 @@ namespace UnityEngine
 		// Stand-in hook for the physics the engine would run: a contact between a and b begins (or,
 		// with leave, ends). Where either collider is a trigger both objects get OnTriggerEnter2D and
 		// OnTriggerStay2D (or OnTriggerExit2D) with the other's collider; otherwise OnCollisionEnter2D
-		// (or OnCollisionExit2D) with a Collision2D describing the other. Objects without an enabled
-		// collider, or inactive ones, take no part.
+		// with a Collision2D describing the other (the end of a collision calls nothing). Objects
+		// without an enabled collider, or inactive ones, take no part.
 		public static void SimulateContact(GameObject a, GameObject b, bool leave)
 		{
 			if (a == null || b == null || !a.activeInHierarchy || !b.activeInHierarchy) return;
@@ -263,17 +188,14 @@ namespace UnityEngine
 				}
 				return;
 			}
-			string name = leave ? "OnCollisionExit2D" : "OnCollisionEnter2D";
-			a.SendMessage(name, Describe(cb, ca));
-			b.SendMessage(name, Describe(ca, cb));
+			if (leave) return;
+			a.SendMessage("OnCollisionEnter2D", Describe(cb));
+			b.SendMessage("OnCollisionEnter2D", Describe(ca));
 		}
 
-		static Collision2D Describe(Collider2D other, Collider2D self)
+		static Collision2D Describe(Collider2D other)
 		{
-			Rigidbody2D rOther = other.attachedRigidbody, rSelf = self.attachedRigidbody;
-			Vector2 vOther = rOther != null ? rOther.velocity : Vector2.zero;
-			Vector2 vSelf = rSelf != null ? rSelf.velocity : Vector2.zero;
-			return new Collision2D { collider = other, otherCollider = self, rigidbody = rOther, otherRigidbody = rSelf, relativeVelocity = vOther - vSelf };
+			return new Collision2D { collider = other };
 		}
 	}
 }

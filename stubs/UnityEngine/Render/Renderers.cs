@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Mesh, MeshFilter, Renderer, MeshRenderer, SpriteRenderer,
 // LineRenderer, Material and Shader: they keep their values (with the engine's copy-on-access
-// of .mesh and .material) and draw nothing.
+// of .material) and draw nothing.
 using System;
 using System.Collections.Generic;
 
@@ -9,12 +9,10 @@ namespace UnityEngine
 	public sealed class Mesh : Object
 	{
 		Vector3[] verts = new Vector3[0];
-		Vector3[] norms = new Vector3[0];
 		Vector2[] uvs = new Vector2[0];
 		int[] tris = new int[0];
 
 		public Bounds bounds { get; set; }
-		public int vertexCount { get { return verts.Length; } }
 
 		public Vector3[] vertices
 		{
@@ -31,20 +29,6 @@ namespace UnityEngine
 			get { return (Vector2[])uvs.Clone(); }
 			set { uvs = (Vector2[])value.Clone(); }
 		}
-		public Vector3[] normals
-		{
-			get { return (Vector3[])norms.Clone(); }
-			set { norms = (Vector3[])value.Clone(); }
-		}
-
-		public void Clear()
-		{
-			verts = new Vector3[0];
-			norms = new Vector3[0];
-			uvs = new Vector2[0];
-			tris = new int[0];
-			bounds = new Bounds(Vector3.zero, Vector3.zero);
-		}
 
 		public void RecalculateBounds()
 		{
@@ -57,52 +41,11 @@ namespace UnityEngine
 			}
 			bounds = new Bounds((min + max) * 0.5f, max - min);
 		}
-
-		public void RecalculateNormals()
-		{
-			var sum = new Vector3[verts.Length];
-			for (int i = 0; i + 2 < tris.Length; i += 3)
-			{
-				Vector3 a = verts[tris[i]], b = verts[tris[i + 1]], c = verts[tris[i + 2]];
-				Vector3 n = Vector3.Cross(b - a, c - a);
-				sum[tris[i]] += n;
-				sum[tris[i + 1]] += n;
-				sum[tris[i + 2]] += n;
-			}
-			for (int i = 0; i < sum.Length; i++) sum[i] = sum[i].normalized;
-			norms = sum;
-		}
-
-		internal Mesh Copy()
-		{
-			return new Mesh { name = name, verts = verts, norms = norms, uvs = uvs, tris = tris, bounds = bounds };
-		}
 	}
 
 	public sealed class MeshFilter : Component
 	{
-		Mesh current;
-		[NonSerialized] bool ownsMesh;
-
-		// As in the engine, the first read of .mesh gives this filter its own copy of a shared mesh.
-		public Mesh mesh
-		{
-			get
-			{
-				if (!ownsMesh)
-				{
-					current = current == null ? new Mesh() : current.Copy();
-					ownsMesh = true;
-				}
-				return current;
-			}
-			set { current = value; ownsMesh = true; }
-		}
-		public Mesh sharedMesh
-		{
-			get { return current; }
-			set { current = value; ownsMesh = false; }
-		}
+		public Mesh mesh { get; set; }
 	}
 
 	public class Renderer : Component
@@ -112,8 +55,6 @@ namespace UnityEngine
 		[NonSerialized] bool ownsMaterial;
 
 		public bool enabled { get { return on; } set { on = value; } }
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
 
 		// As in the engine, the first read of .material gives this renderer its own copy of the
 		// shared material (a default one when none is set).
@@ -130,11 +71,6 @@ namespace UnityEngine
 			}
 			set { current = value; ownsMaterial = true; }
 		}
-		public Material sharedMaterial
-		{
-			get { return current; }
-			set { current = value; ownsMaterial = false; }
-		}
 	}
 
 	public sealed class MeshRenderer : Renderer { }
@@ -144,7 +80,6 @@ namespace UnityEngine
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public sealed class LineRenderer : Renderer
@@ -155,18 +90,12 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public float startWidth { get; set; } = 1f;
 		public float endWidth { get; set; } = 1f;
-		public float widthMultiplier { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public Color endColor { get; set; } = Color.white;
 
 		public int positionCount
 		{
 			get { return points.Length; }
 			set { Array.Resize(ref points, value); }
 		}
-		public void SetVertexCount(int count) { positionCount = count; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 
 		public void SetPosition(int index, Vector3 position)
 		{
@@ -177,16 +106,9 @@ namespace UnityEngine
 			}
 			points[index] = position;
 		}
-		public Vector3 GetPosition(int index) { return points[index]; }
 		public void SetPositions(Vector3[] positions)
 		{
 			Array.Copy(positions, points, Math.Min(positions.Length, points.Length));
-		}
-		public int GetPositions(Vector3[] positions)
-		{
-			int n = Math.Min(positions.Length, points.Length);
-			Array.Copy(points, positions, n);
-			return n;
 		}
 	}
 

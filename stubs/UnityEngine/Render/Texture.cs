@@ -7,9 +7,7 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
-
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, RGB565 = 4, Default = 7 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture : Object
 	{
@@ -37,8 +35,7 @@ namespace UnityEngine
 			pixels = new byte[w * h * 4];
 		}
 
-		public bool LoadImage(byte[] data) { return LoadImage(data, false); }
-		public bool LoadImage(byte[] data, bool markNonReadable)
+		public bool LoadImage(byte[] data)
 		{
 			byte[] signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
 			if (data == null || data.Length < 24) return false;
@@ -55,8 +52,7 @@ namespace UnityEngine
 			return data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3];
 		}
 
-		public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+		public void ReadPixels(Rect source, int destX, int destY)
 		{
 			RenderTexture from = RenderTexture.active;
 			byte[] fill = from != null ? from.content : new byte[4];
@@ -73,12 +69,10 @@ namespace UnityEngine
 		}
 
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
 		public byte[] EncodeToPNG()
 		{
-			bool alpha = format != TextureFormat.RGB24 && format != TextureFormat.RGB565;
+			bool alpha = format != TextureFormat.RGB24;
 			int channels = alpha ? 4 : 3;
 			var raw = new MemoryStream();
 			using (var z = new ZLibStream(raw, CompressionLevel.Optimal, true))
@@ -146,31 +140,15 @@ namespace UnityEngine
 		public static RenderTexture active;
 
 		internal byte[] content = new byte[4]; // the one colour the texture was last cleared to
-		bool created;
 
-		public int depth { get; set; }
-		public RenderTextureFormat format { get; set; }
-
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
-		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+		public RenderTexture(int width, int height, int depth)
 		{
 			this.width = width;
 			this.height = height;
-			this.depth = depth;
-			this.format = format;
 		}
-
-		public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-		public static void ReleaseTemporary(RenderTexture temp) { temp.Release(); }
-
-		public bool Create() { created = true; return true; }
-		public bool IsCreated() { return created; }
-		public void Release() { created = false; content = new byte[4]; }
 
 		internal void Clear(Color color)
 		{
-			created = true;
 			content = new[] { ToByte(color.r), ToByte(color.g), ToByte(color.b), ToByte(color.a) };
 		}
 
@@ -179,20 +157,10 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			return new Sprite
 			{
-				texture = texture,
-				rect = rect,
-				pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-				pixelsPerUnit = pixelsPerUnit,
 				name = texture != null ? texture.name : "",
 			};
 		}

@@ -66,7 +66,7 @@ namespace UnityEngine.UI
 
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 		public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-		public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
+		public float lineSpacing { get { return m_LineSpacing; } }
 
 		// Screen pixels per canvas unit: the 1136-pixel-high screen shows the 568-unit-high design space.
 		public float pixelsPerUnit { get { return Screen.height / 568f; } }
@@ -75,7 +75,6 @@ namespace UnityEngine.UI
 		{
 			return new TextGenerationSettings
 			{
-				generationExtents = extents,
 				fontSize = fontSize,
 				lineSpacing = lineSpacing,
 				scaleFactor = pixelsPerUnit,
@@ -88,7 +87,6 @@ namespace UnityEngine
 {
 	public struct TextGenerationSettings
 	{
-		public Vector2 generationExtents;
 		public int fontSize;
 		public float lineSpacing;
 		public float scaleFactor;
@@ -120,17 +118,11 @@ namespace UnityEngine
 		static bool IsFullWidth(char c) { return c >= '\u2E80' && !(c >= '\uFF61' && c <= '\uFFDC'); }
 	}
 
-	// Alpha, interactable and blocksRaycasts for a group of UI objects: the event system skips
-	// objects under a group that does not block raycasts, and Selectables under a group that is not
-	// interactable ignore the pointer.
+	// The alpha of a group of UI objects.
 	public sealed class CanvasGroup : Behaviour
 	{
 		[SerializeField] float m_Alpha = 1f;
-		[SerializeField] bool m_Interactable = true;
-		[SerializeField] bool m_BlocksRaycasts = true;
 
 		public float alpha { get { return m_Alpha; } set { m_Alpha = value; } }
-		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-		public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI's controls: Selectable (interactable, targetGraphic, image; the
 // pointer's press target), Button (onClick on a left click), Toggle (isOn, onValueChanged),
-// InputField (text, onValueChanged) and Dropdown (value, options, onValueChanged). Setters fire
-// their events only when the value changes, as in Unity; nothing is drawn.
+// InputField (text, onValueChanged) and Dropdown (value, AddOptions). Setters fire their events
+// only when the value changes, as in Unity; nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -27,14 +27,9 @@ namespace UnityEngine.UI
 		}
 		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 
-		// Interactable unless switched off here or by a CanvasGroup above it.
 		public virtual bool IsInteractable()
 		{
-			if (!m_Interactable) return false;
-			for (Transform t = transform; t != null; t = t.parent)
-				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-					if (g.enabled && !g.interactable) return false;
-			return true;
+			return m_Interactable;
 		}
 
 		// The pointer's press, release and hover only change a Selectable's look, which is not drawn.
@@ -50,7 +45,7 @@ namespace UnityEngine.UI
 
 		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
@@ -104,28 +99,20 @@ namespace UnityEngine.UI
 				m_OnValueChanged.Invoke(m_Text);
 			}
 		}
-		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } }
 	}
 
 	public class Dropdown : Selectable
 	{
-		public class DropdownEvent : UnityEvent<int> { }
-
 		[System.Serializable]
 		public class OptionData
 		{
 			[SerializeField] string m_Text;
-			public OptionData() { }
 			public OptionData(string text) { m_Text = text; }
-			public string text { get { return m_Text; } set { m_Text = value; } }
 		}
 
 		[SerializeField] List<OptionData> m_Options = new List<OptionData>();
 		[SerializeField] int m_Value;
-		DropdownEvent m_OnValueChanged = new DropdownEvent();
-
-		public List<OptionData> options { get { return m_Options; } set { m_Options = value; } }
-		public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		// As in Unity: ignored when unchanged or without options, else clamped to an option's index.
 		public int value
@@ -135,18 +122,12 @@ namespace UnityEngine.UI
 			{
 				if (value == m_Value || m_Options.Count == 0) return;
 				m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
-				m_OnValueChanged.Invoke(m_Value);
 			}
 		}
 
 		public void AddOptions(List<string> optionTexts)
 		{
 			foreach (string t in optionTexts) m_Options.Add(new OptionData(t));
-		}
-		public void ClearOptions()
-		{
-			m_Options.Clear();
-			m_Value = 0;
 		}
 	}
 }
