@@ -1,8 +1,7 @@
 // Stand-ins for the ad plugins' loaders BannerAdLoader and MovieAdLoader (game singletons, created
 // on first use by SingletonMonoBehaviour.Instance): they show no ad, they report each call, and an
-// interstitial or movie "closes" on the next frame (a coroutine of the loader), when its callback runs.
+// interstitial or movie "closes" on the next frame, when its callback runs.
 using System;
-using System.Collections;
 using UnityEngine;
 
 public class BannerAdLoader : SingletonMonoBehaviour<BannerAdLoader>
@@ -20,14 +19,16 @@ public class BannerAdLoader : SingletonMonoBehaviour<BannerAdLoader>
 	public void ShowInterstitial(Action onClosed)
 	{
 		Engine.Report("[ads] ShowInterstitial");
-		StartCoroutine(CloseNextFrame("interstitial", onClosed));
+		CloseNextFrame("interstitial", onClosed);
 	}
 
-	IEnumerator CloseNextFrame(string ad, Action onClosed)
+	internal static void CloseNextFrame(string ad, Action onClosed)
 	{
-		yield return null;
-		Engine.Report("[ads] " + ad + " closed");
-		if (onClosed != null) onClosed();
+		NativePluginHost.Later(() =>
+		{
+			Engine.Report("[ads] " + ad + " closed");
+			if (onClosed != null) onClosed();
+		});
 	}
 }
 
@@ -41,13 +42,6 @@ public class MovieAdLoader : SingletonMonoBehaviour<MovieAdLoader>
 	public void Show(Action onClosed)
 	{
 		Engine.Report("[ads] Show movie");
-		StartCoroutine(CloseNextFrame("movie", onClosed));
-	}
-
-	IEnumerator CloseNextFrame(string ad, Action onClosed)
-	{
-		yield return null;
-		Engine.Report("[ads] " + ad + " closed");
-		if (onClosed != null) onClosed();
+		BannerAdLoader.CloseNextFrame("movie", onClosed);
 	}
 }

@@ -1,6 +1,6 @@
-// Stand-in helper shared by the native plugin stand-ins that are not components (analytics,
-// licence server): a hidden persistent object whose coroutines deliver their answers on the next
-// frame, as a native plugin answers after the call that asked. Clearing the engine drops them.
+// Stand-in helper shared by the native plugin stand-ins (analytics, ads, licence server): a hidden
+// persistent object whose coroutines deliver their answers on the next frame, as a native plugin
+// answers after the call that asked. Clearing the engine drops them.
 using System;
 using System.Collections;
 using UnityEngine;
