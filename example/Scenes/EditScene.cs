@@ -84,11 +84,8 @@ public static partial class Scenes
 	// A UI object of size w x h at (x, y) from its parent's centre, on the parent's layer.
 	static T EditUi<T>(string name, Transform parent, float x, float y, float w, float h) where T : Component
 	{
-		T c = Wiring.Make<T>(name, parent);
+		T c = Widget<T>(name, parent, x, y, w, h);
 		c.gameObject.layer = parent.gameObject.layer;
-		var rect = (RectTransform)c.transform;
-		rect.sizeDelta = new Vector2(w, h);
-		rect.anchoredPosition = new Vector2(x, y);
 		return c;
 	}
 
