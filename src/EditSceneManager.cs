@@ -395,7 +395,7 @@ public class EditSceneManager : BaseSceneManager {
         this.currentStageData.blocks = this.MakeBlocksData(this.blockList);
 
         // edit scene から来た事を通知する
-        var packer = new PlaySceneDataPacker(this.currentStageData, showMonsterPictureOnStart: true);
+        var packer = new PlaySceneDataPacker(this.currentStageData, showMonsterPictureOnStart: true, isPreview: true);
         TransitionManager.Instance.MoveTo(TransitionManager.Scene.PlayScene, packer);
     }
 }

@@ -44,11 +44,19 @@ public static class GridSystem
 
     /// <summary>
     /// The inverse of GridPointToPosition; a position between grid points (a circle's outline, a
-    /// block's centre) keeps its fraction.
+    /// block's centre) keeps its fraction, while one within float noise of a grid point is that
+    /// point, so row 0 stays inside the bounds.
     /// </summary>
     public static Vector2 PositionToGridPoint(Vector2 position)
     {
-        return position / GridSize + CenterGridPoint;
+        Vector2 point = position / GridSize + CenterGridPoint;
+        return new Vector2(SnapToWhole(point.x), SnapToWhole(point.y));
+    }
+
+    static float SnapToWhole(float value)
+    {
+        float whole = (int)Mathf.Round(value);
+        return Mathf.Abs(value - whole) < 0.001f ? whole : value;
     }
 
     public static Vector2[] CalcDiffGridPoints(Vector2[] gridPoints, Vector2 diff)

@@ -215,6 +215,11 @@ public class PlaySceneManager : BaseSceneManager, ITutorialDelegate {
         return ballDoesNotExist && !inGameButtonCanvas.IsDisplayedMenu;
     }
     void BackToHome() {
+        var dataPacker = this.CatchDataFromPreviousScene<PlaySceneDataPacker>();
+        if (dataPacker != null && dataPacker.isPreview) {
+            SingletonMonoBehaviour<TransitionManager>.Instance.MoveTo(TransitionManager.Scene.EditScene, new EditSceneDataPacker(stageData));
+            return;
+        }
         var data = new StageSelectSceneDataPacker(currentStageNo);
         var sweepColor = isLightColorStage ? Sweeper.Color.light : Sweeper.Color.dark;
         SingletonMonoBehaviour<TransitionManager>.Instance.MoveTo(TransitionManager.Scene.StageSelectScene, Sweeper.Direction.toRight, sweepColor, data);

@@ -38,10 +38,15 @@ public class PlaySceneDataPacker: SceneDataPacker
 {
     public StageData stageData;
     public bool showMonsterPictureOnStart;
-    public PlaySceneDataPacker(StageData stageData, bool showMonsterPictureOnStart)
+    /// <summary>
+    /// Opened by the editor's preview, which going home returns to.
+    /// </summary>
+    public bool isPreview;
+    public PlaySceneDataPacker(StageData stageData, bool showMonsterPictureOnStart, bool isPreview = false)
     {
         this.stageData = stageData;
         this.showMonsterPictureOnStart = showMonsterPictureOnStart;
+        this.isPreview = isPreview;
     }
 }
 

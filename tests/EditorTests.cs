@@ -37,6 +37,8 @@ public class EditorTests
 	}
 
 	static readonly string[] Square = { "tap 226 521", "tap 413 521", "tap 413 708", "tap 226 708", "tap 226 521" };
+	// On the bottom row, where the grid points pick up float noise.
+	static readonly string[] BottomSquare = { At("tap", 0, 0), At("tap", 2, 0), At("tap", 2, 2), At("tap", 0, 2), At("tap", 0, 0) };
 
 	[Fact]
 	public void EditorSavesLoadsAndPreviewsAStage()
@@ -45,11 +47,11 @@ public class EditorTests
 		{
 			run.Do(Square).Do("tap 320 241", "tap 320 241", "press 320 614", "move 420 614", "release 420 614",
 				"press 473 614 right", "move 413 674 right", "release 413 674 right", "tap 320 241",
-				"move 420 600", "key M", "key R", "click MetaEditButton", "type MonsterName Gobu", "pick StageCost 2", "pick MonsterMove 1",
+				"move 420 600", "key M", "key R").Do(BottomSquare).Do("click MetaEditButton", "type MonsterName Gobu", "pick StageCost 2", "pick MonsterMove 1",
 				"click BackButton", "click SaveButton");
 			// The screenshot carries each block's number at its centre.
 			var numbers = Engine.LiveObjects().Where(go => go.name == "BlockNo(Clone)").ToList();
-			Assert.Equal(new[] { "0", "1" }, numbers.Select(n => n.GetComponentInChildren<Text>().text));
+			Assert.Equal(new[] { "0", "1", "2" }, numbers.Select(n => n.GetComponentInChildren<Text>().text));
 			Near(new Vector2(46.667f, 23.333f), numbers[0].transform.position);
 			run.Do("wait 2");
 			string shot = EditSceneManager.basePath + "/screenshots/stage1.png";
@@ -67,17 +69,23 @@ public class EditorTests
 			// The outline keeps its fractional grid points, one cell around the tapped point.
 			Assert.All(circle.verticesOnGrid, p => Assert.Equal(1f, (p - new Vector2(6, 4)).magnitude, 3));
 			Assert.NotEqual(Mathf.Round(circle.verticesOnGrid[0].x), circle.verticesOnGrid[0].x);
+			Assert.Equal(new[] { new Vector2(0, 0), new Vector2(2, 0), new Vector2(2, 2), new Vector2(0, 2) }, data.blocks[2].verticesOnGrid);
 
 			// A change after the save is undone by loading; the loaded stage saves back the same.
 			string json = SavedText;
 			run.Do("tap 320 241", "click LoadButton", "wait 0.5", "click SaveButton", "wait 2");
 			Assert.Equal(json, SavedText);
-			Assert.Equal(2, Blocks.Count);
+			Assert.Equal(3, Blocks.Count);
 
-			run.Do("key P", "wait 1");
+			// The preview gets an unsaved circle too, and its Back hands the stage back to the editor.
+			run.Do(At("tap", 10, 18), At("tap", 10, 18), "key P", "wait 1");
 			Assert.Equal("PlayScene", GameRun.ActiveScene);
 			Assert.True(GameRun.Has("NormalBlock(Clone)") && GameRun.Has("BoundBlock(Clone)"));
 			Assert.Equal("Gobu", GameRun.Get<Text>("monsterName").text);
+			run.Do("click backButton", "wait 1");
+			Assert.Equal("EditScene", GameRun.ActiveScene);
+			Assert.Equal(4, Blocks.Count);
+			Near(new Vector2(93.333f, 163.333f), Blocks.Last().transform.position);
 		});
 	}
 

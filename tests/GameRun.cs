@@ -37,6 +37,15 @@ public sealed class GameRun : IDisposable
 		return this;
 	}
 
+	// Stages 4 to last, copies of stage 3 under their own numbers, so that the list has rows to
+	// scroll to; called before the list opens, they last until the next reset.
+	public static void AddStages(int last)
+	{
+		string stage3 = Resources.Load<TextAsset>("Stages/stage3/meta").text;
+		for (int n = 4; n <= last; n++)
+			Resources.Register("Stages/stage" + n + "/meta", new TextAsset(stage3.Replace("\"stageNo\": 3", "\"stageNo\": " + n)));
+	}
+
 	public static GameObject Find(string name) { return Player.Find(name); }
 	public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
 	public static bool Has(string name) { return Engine.LiveObjects().Any(go => go.name == name && go.activeInHierarchy); }

@@ -22,25 +22,32 @@ public class MenuTests
 			Assert.True(GameRun.Asked("[ads] ShowFooterBanner"));
 			Assert.True(GameRun.Asked("[ads] Preload movie"));
 			Assert.Equal("StageSelectScene", GameRun.ActiveScene);
+			// The next start on this device tracks the session only.
+			run.Boot("StartScene");
+			run.Do("wait 2");
+			Assert.True(GameRun.Asked("[fox] trackSession"));
+			Assert.False(GameRun.Asked("[fox] trackInstall"));
 		}
 	}
 
 	[Fact]
 	public void StageListShowsOpenedNextAndLockedCellsAndScrollsToTheNext()
 	{
-		using (var run = new GameRun("StartScene", progress: 1))
+		using (var run = new GameRun("StartScene", progress: 4))
 		{
+			GameRun.AddStages(9);
 			run.Do("wait 2");
-			GameObject stage1 = GameRun.Find("StageCell1"), stage2 = GameRun.Find("StageCell2"), stage3 = GameRun.Find("StageCell3");
+			GameObject stage1 = GameRun.Find("StageCell1"), stage5 = GameRun.Find("StageCell2#2"), stage6 = GameRun.Find("StageCell3#2");
 			Assert.True(stage1.transform.Find("container/monsterContainer").gameObject.activeSelf);
 			Assert.Equal((Color)UISettings.lightThumbBackColor, stage1.transform.Find("container/monsterContainer").GetComponent<Image>().color);
 			Assert.Equal((Color)UISettings.lightStageNumberColor, stage1.GetComponentInChildren<Text>().color);
-			Assert.True(stage2.transform.Find("container/edgeIndicator").gameObject.activeSelf);
-			Assert.Equal("002", stage2.GetComponentInChildren<Text>().text);
-			Transform locked = stage3.transform.Find("container/lockdedIndicator");
+			Assert.True(stage5.transform.Find("container/edgeIndicator").gameObject.activeSelf);
+			Assert.Equal("005", stage5.GetComponentInChildren<Text>().text);
+			Transform locked = stage6.transform.Find("container/lockdedIndicator");
 			Assert.True(locked.gameObject.activeSelf);
 			Assert.Equal((Color)UISettings.darkLockedLayerColor, locked.GetComponent<Image>().color);
-			Assert.Equal(0, GameRun.Get<EnhancedUI.EnhancedScroller.EnhancedScroller>("stageList").JumpedDataIndex);
+			// Stage 5 is in the second row of three.
+			Assert.Equal(1, GameRun.Get<EnhancedUI.EnhancedScroller.EnhancedScroller>("stageList").JumpedDataIndex);
 		}
 	}
 
@@ -144,6 +151,13 @@ public class MenuTests
 			Assert.True(GameRun.Asked("[movie] HelpMovie.mp4"));
 			run.Do("key Escape", "wait 2");
 			Assert.Equal("MenuScene", GameRun.ActiveScene);
+		}
+		// On a screen taller than the design, the page keeps off the camera's letterbox bars.
+		using (var run = new GameRun("StartScene"))
+		{
+			Screen.SetResolution(640, 1236, true);
+			run.Do("wait 2", "click menuButton", "wait 2", "click termsButton", "wait 2");
+			Assert.Equal("[webview] SetMargins left=0 top=170 right=0 bottom=50", Engine.Reports.Last(r => r.StartsWith("[webview] SetMargins")));
 		}
 	}
 }

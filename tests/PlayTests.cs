@@ -42,6 +42,7 @@ public class PlayTests
 			run.Do(ShootUpOnStageThree);
 			Assert.True(Near(GameRun.Find("Ball(Clone)").transform.position, 0f, -186.5f));
 			Assert.Equal(new Vector2(0f, 300f), GameRun.Get<Rigidbody2D>("Ball(Clone)").velocity);
+			Assert.True(GameRun.Asked("[sound] SEBall"));
 			run.Do("hit Ball(Clone) NormalBlock(Clone)");
 			Assert.False(Shown("NormalBlock(Clone)"));
 			Assert.False(GameRun.Get<PolygonCollider2D>("NormalBlock(Clone)").enabled);
@@ -61,8 +62,11 @@ public class PlayTests
 	[Fact]
 	public void ATapWithNoBallShowsHomeAndHintAndHomeReturnsToTheList()
 	{
-		using (var run = StageThree())
+		// Stage 4 (a copy of stage 3) with stage 7 next: home scrolls to stage 4's row, not the next.
+		using (var run = new GameRun("StartScene", progress: 6))
 		{
+			GameRun.AddStages(9);
+			run.Do("wait 2", "click StageCell1#2", "wait 2", "click playButton", "wait 1");
 			run.Do("click homeButton", "wait 1");
 			Assert.Equal("PlayScene", GameRun.ActiveScene);
 			Assert.Equal(25f, Y("homeButton"));
@@ -71,9 +75,17 @@ public class PlayTests
 			Assert.False(GameRun.Has("Ball(Clone)"));
 			Assert.Equal(-16f, Y("homeButton"));
 			Assert.Equal(18f, Y("hintButton"));
+			// Outside SmartPass the ticket count is hidden with its icon.
+			Assert.False(GameRun.Has("hintTicketNumPrefixText") || GameRun.Has("hintTicketNumText"));
 			run.Do("click homeButton", "wait 2");
 			Assert.Equal("StageSelectScene", GameRun.ActiveScene);
-			Assert.Equal(0, GameRun.Get<EnhancedUI.EnhancedScroller.EnhancedScroller>("stageList").JumpedDataIndex);
+			Assert.Equal(1, GameRun.Get<EnhancedUI.EnhancedScroller.EnhancedScroller>("stageList").JumpedDataIndex);
+		}
+		// Escape while stage 1's tutorial ball is still dropping in.
+		using (var run = new GameRun("StartScene"))
+		{
+			run.Do("wait 2", "click StageCell1", "wait 2", "click playButton", "wait 0.3", "key Escape", "wait 3");
+			Assert.Equal("StageSelectScene", GameRun.ActiveScene);
 		}
 	}
 
@@ -82,10 +94,12 @@ public class PlayTests
 	{
 		using (var run = StageThree())
 		{
+			UserData.HintTicketNum = 2;
 			run.Do("tap 320 195", "wait 0.3", "click hintButton");
 			Assert.False(GameRun.Has("hintMark"));
 			run.Do("wait 1");
 			Assert.True(GameRun.Asked("[ads] Show movie"));
+			Assert.Equal(1, UserData.HintTicketNum);
 			Assert.True(GameRun.Has("hintMark"));
 			Vector3 mark = GameRun.Find("HintView(Clone)").transform.position;
 			Assert.Equal(0f, mark.x, 3);
@@ -102,6 +116,7 @@ public class PlayTests
 				Assert.Equal(-186.667f + 4f * (i + 1), dots[i].y, 2);
 			}
 			Assert.False(GameRun.Has("hintButton"));
+			Assert.Equal(0, UserData.HintTicketNum);
 		}
 	}
 
@@ -250,9 +265,11 @@ public class PlayTests
 			Assert.True(BallGone());
 			run.Do("press 320 195", "move 320 217", "release 320 217");
 			Assert.Equal(new Vector2(0f, 300f), GameRun.Get<Rigidbody2D>("Ball(Clone)").velocity);
+			Assert.True(GameRun.Asked("[sound] SEBall"));
 
 			run.Do("press 320 195", "move 328 295", "release 328 295");
 			Assert.Equal(new Vector2(0f, 300f), GameRun.Get<Rigidbody2D>("Ball(Clone)").velocity);
+			Assert.True(GameRun.Asked("[sound] SEBall"));
 			run.Do("press 320 195", "move 330 295", "release 330 295");
 			Vector2 v = GameRun.Get<Rigidbody2D>("Ball(Clone)").velocity;
 			Assert.True(v.x > 10f);

@@ -97,13 +97,15 @@ public static partial class Scenes
 		Button hintButton = Anchored(LabelButton("hintButton", ib, null, 0f, -40f, 120f, 36f), new Vector2(0.5f, 0f));
 		Text hintAttensionText = Anchored(Label("hintAttensionText", ib, "", 14, 0f, 60f, 120f, 24f), new Vector2(0.5f, 0f));
 		hintAttensionText.raycastTarget = true;
+		// The "×" and the count belong to the ticket view, hidden with it outside SmartPass.
+		Image hintTicketImage = Decor(Widget<Image>("hintTicketImage", hintButton.transform, -45f, 0f, 20f, 20f));
 		Wiring.Add<InGameButtonCanvas>(ib.gameObject,
 			"homeButton", homeButton, "homeButtonImage", homeButton.image,
 			"hintButton", hintButton,
 			"hintButtonText", Label("hintButtonText", hintButton.transform, "", 14, 0f, 0f, 120f, 36f),
-			"hintTicketImage", Decor(Widget<Image>("hintTicketImage", hintButton.transform, -45f, 0f, 20f, 20f)),
-			"hintTicketNumPrefixText", Label("hintTicketNumPrefixText", hintButton.transform, "×", 12, 35f, 0f, 12f, 20f),
-			"hintTicketNumText", Label("hintTicketNumText", hintButton.transform, "", 12, 50f, 0f, 20f, 20f),
+			"hintTicketImage", hintTicketImage,
+			"hintTicketNumPrefixText", Label("hintTicketNumPrefixText", hintTicketImage.transform, "×", 12, 80f, 0f, 12f, 20f),
+			"hintTicketNumText", Label("hintTicketNumText", hintTicketImage.transform, "", 12, 95f, 0f, 20f, 20f),
 			"hintAttensionText", hintAttensionText, "hintAttensionButton", hintAttensionText.gameObject.AddComponent<Button>());
 		OnLayer(ib, layer);
 

@@ -15,6 +15,9 @@ public static partial class Scenes
 		Application.version = ProjectDefine.BUNDLE_VERSION;
 		NativePlugins.RegisterJavaClasses();
 		Resources.Register("Prefabs/ScreenMask", Engine.NewPrefab("ScreenMask", typeof(SpriteRenderer)));
+		// Blank clips stand in for the sound art.
+		foreach (SoundPlayer.AudioType type in System.Enum.GetValues(typeof(SoundPlayer.AudioType)))
+			Resources.Register("Sound/" + type, new AudioClip { name = type.ToString() });
 		Engine.RegisterScene("StartScene", StartScene);
 		Engine.RegisterScene("StageSelectScene", StageSelectScene);
 		Engine.RegisterScene("MenuScene", MenuScene);
@@ -25,13 +28,15 @@ public static partial class Scenes
 		Engine.RegisterScene("EditScene", EditScene);
 	}
 
-	// What every scene has: its camera, drawing the scene's layer, and an event system.
+	// What every scene has: its camera, drawing the scene's layer and fitted to the design aspect,
+	// and an event system.
 	static void Common(int layer)
 	{
 		var camera = new GameObject("Main Camera").AddComponent<Camera>();
 		camera.cullingMask = 1 << layer;
 		camera.gameObject.layer = layer;
 		camera.transform.position = new Vector3(0, 0, -500f);
+		camera.gameObject.AddComponent<AspectFitableCamera>();
 		new GameObject("EventSystem").AddComponent<EventSystem>();
 	}
 

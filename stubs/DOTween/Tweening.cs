@@ -1,11 +1,11 @@
 // Stand-in for DOTween (DG.Tweening): a small tween engine with tweeners, sequences, eases, loops,
 // delays and callbacks. Tweens play by themselves (autoplay) and advance once a frame, after every
 // Update, by Time.deltaTime through Engine.FrameUpdate. A tween captures its start value when it
-// starts (after its delay, or when its sequence reaches it); a tween whose target was destroyed is
-// killed quietly, as in DOTween's safe mode.
+// starts (after its delay, or when its sequence reaches it). As in DOTween's safe mode, a tween
+// whose target was destroyed is killed quietly, and an error inside a callback is logged as a
+// warning while the tween goes on.
 using System;
 using System.Collections.Generic;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 using DG.Tweening.Core;
 
@@ -45,6 +45,13 @@ namespace DG.Tweening
 
 		bool TargetGone() { return target is UnityEngine.Object o && o == null; }
 
+		internal static void Call(TweenCallback callback)
+		{
+			if (callback == null) return;
+			try { callback(); }
+			catch (Exception e) { UnityEngine.Debug.LogWarning("DOTween: an error inside a tween callback was taken care of: " + e.Message); }
+		}
+
 		// Goes forward to the given time on the whole timeline (all loops, no delay).
 		internal void GotoFull(float to)
 		{
@@ -55,7 +62,7 @@ namespace DG.Tweening
 				started = true;
 				Startup();
 				if (killed) return;
-				if (onStart != null) onStart();
+				Call(onStart);
 				if (killed) return;
 			}
 			float full = FullDuration;
@@ -71,12 +78,12 @@ namespace DG.Tweening
 			position = to;
 			Seek(Math.Min(Math.Max(to - completedLoops * duration, 0f), duration));
 			if (killed) return;
-			if (onUpdate != null) onUpdate();
+			Call(onUpdate);
 			if (killed || isComplete) return;
 			if (loops >= 0 && to >= full)
 			{
 				isComplete = true;
-				if (onComplete != null) onComplete();
+				Call(onComplete);
 			}
 		}
 
@@ -219,7 +226,7 @@ namespace DG.Tweening
 				else if (!item.fired)
 				{
 					item.fired = true;
-					if (!DOTween.suppressCallbacks) item.callback();
+					if (!DOTween.suppressCallbacks) Call(item.callback);
 				}
 				if (killed) return;
 			}
@@ -316,24 +323,13 @@ namespace DG.Tweening
 			return count;
 		}
 
-		// Every playing tween moves on by this frame's time; an error in one tween's callback kills
-		// that tween and is passed on once the others have moved.
+		// Every playing tween moves on by this frame's time.
 		static void Update()
 		{
 			float dt = Time.deltaTime;
-			Exception error = null;
 			foreach (Tween t in active.ToArray())
-			{
-				if (t.killed) continue;
-				try { t.Advance(dt); }
-				catch (Exception e)
-				{
-					if (error == null) error = e;
-					t.Kill();
-				}
-			}
+				if (!t.killed) t.Advance(dt);
 			active.RemoveAll(t => t.killed);
-			if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
 		}
 	}
 

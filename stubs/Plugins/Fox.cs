@@ -1,8 +1,10 @@
 // Stand-in for the Cyz (Fox) analytics SDK: reports activation, install, session and events.
-// Nothing is sent or stored: each activation starts with no conversion, and trackInstall marks the
-// conversion complete in memory and calls onTrackComplete on the next frame.
+// Nothing is sent: trackInstall marks the conversion complete in a file of its own under
+// persistentDataPath, kept across starts as the SDK keeps it on the device, and calls
+// onTrackComplete on the next frame.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Cyz
@@ -53,22 +55,21 @@ namespace Cyz
 
 	public static class Fox
 	{
-		static bool conversionCompleted;
+		static string ConversionFile { get { return Path.Combine(Application.persistentDataPath, "fox_conversion"); } }
 
 		public static void activate(FoxConfig conf)
 		{
-			conversionCompleted = false;
 			Engine.Report("[fox] activate debug=" + conf.isDebug);
 		}
 
 		public static bool isConversionCompleted()
 		{
-			return conversionCompleted;
+			return File.Exists(ConversionFile);
 		}
 
 		public static void trackInstall(FoxTrackOption option)
 		{
-			conversionCompleted = true;
+			File.WriteAllText(ConversionFile, "");
 			Engine.Report("[fox] trackInstall");
 			NativePluginHost.Later(() => {
 				Engine.Report("[fox] onTrackComplete");

@@ -24,6 +24,7 @@ namespace UnityEngine
 		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static void Register(string path, Object obj) { registered[path] = obj; }
+		internal static void Reset() { registered.Clear(); }
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path) { return Load(path, typeof(Object)); }

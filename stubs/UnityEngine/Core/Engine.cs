@@ -206,6 +206,7 @@ namespace UnityEngine
 			SceneManager.Reset();
 			Time.Reset();
 			Screen.SetResolution(640, 1136, true);
+			Resources.Reset();
 		}
 	}
 }
