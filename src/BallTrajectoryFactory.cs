@@ -53,11 +53,11 @@ public class BallTrajectoryFactory : MonoBehaviour
         Vector2 dir = (ball.transform.position - ((Vector3)lastPlacePoint)).normalized;
         float distance = (ball.transform.position - ((Vector3)lastPlacePoint)).magnitude;
 
-        // One dot per 3 units covered; after 7 units, 2 dots. All go at the current position, and
-        // MakeDot moves lastPlacePoint.
+        // One dot per 3 units covered; after 7 units, 2 dots. Each goes one interval along the path
+        // from the last dot, and MakeDot moves lastPlacePoint.
         for (int i = 1; dotInterval * i <= distance; i++)
         {
-            MakeDot(ball.transform.position);
+            MakeDot(lastPlacePoint + dir * dotInterval);
         }
 
         if (isBound)

@@ -55,13 +55,14 @@ public class EditGrid : MonoBehaviour {
     public IObservable<EditBlock> OnCreatedBlock { get { return editBlockCreateSubject; } }
 
     /// <summary>
-    /// Drops any shape in progress; unlike EndCreatingMesh it leaves drawn lines in place.
+    /// Drops any shape in progress with its drawn lines.
     /// </summary>
     public void Clear() {
         // 作り掛けのものがあれば消す
         isCreatingMesh = false;
         UpdateSelected(allEditGridCells, false);
         selectedGridCells.Clear();
+        lineDrawer.ClearLines();
     }
 
     #endregion
@@ -211,9 +212,9 @@ public class EditGrid : MonoBehaviour {
         } else if (1 < count) {
             // 一つ目の頂点を選択している場合は面メッシュを作る.
             if (selectedGridCells[0] == gird) {
-                // Closing on the first cell needs at least two chosen cells, so a closed shape has
-                // two or more vertices.
-                return AddPointAction.CreateFreeForm;
+                // Closing on the first cell needs at least three chosen cells; with two, the
+                // release is ignored, as a shape of two vertices has no area.
+                return count > 2 ? AddPointAction.CreateFreeForm : AddPointAction.DoNothing;
             }
 
             // 連続してタップする場合は何もしない。

@@ -312,8 +312,9 @@ public class EditSceneManager : BaseSceneManager {
         var text = this.stageNoInputField.text;
         try {
             return int.Parse(text);
-        } catch (FormatException e) {
-            throw e;
+        } catch (Exception e) when (e is FormatException || e is OverflowException) {
+            // An empty or non-numeric field keeps the current stage number.
+            return this.currentStageData.stageNo;
         }
     }
 

@@ -17,7 +17,7 @@ public class LineDrawer : MonoBehaviour {
         lineObject.transform.parent = transform;
         lines.Add(lineObject);
         LineRenderer lineRenderer = lineObject.GetComponent<LineRenderer>();
-        // A new material is created per line and never destroyed by this class.
+        // A new material is created per line; ClearLines destroys it with the line.
         lineRenderer.material = new Material(Shader.Find("Particles/Alpha Blended Premultiply"));
         lineRenderer.material.color = Color.black;
         lineRenderer.SetPosition(0, start);
@@ -28,7 +28,10 @@ public class LineDrawer : MonoBehaviour {
     /// Destroys every tracked line and empties the list, so lines are never destroyed twice.
     /// </summary>
     public void ClearLines() {
-        (from line in lines select line).ToList().ForEach(line => Destroy(line.gameObject));
+        (from line in lines select line).ToList().ForEach(line => {
+            Destroy(line.GetComponent<LineRenderer>().material);
+            Destroy(line.gameObject);
+        });
         lines.Clear();
     }
 

@@ -20,7 +20,7 @@ public class LoadingView : SingletonMonoBehaviour<LoadingView>
     canvasGroup.alpha = 0.0f;
     canvasGroup.gameObject.SetActive(true);
     canvasGroup.DOFade(1f, duration);
-    // Rotation loops forever; on Hide the spinner tween is completed once the fade ends.
+    // Rotation loops forever; on Hide the spinner tween is killed once the fade ends.
     spinner.transform.DORotate(new Vector3(0, 0, 360), 2, RotateMode.WorldAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
   }
 
@@ -31,7 +31,7 @@ public class LoadingView : SingletonMonoBehaviour<LoadingView>
     canvasGroup.DOFade(0f, duration).OnComplete(() =>
       {
       canvasGroup.gameObject.SetActive(false);
-      spinner.DOComplete();
+      spinner.DOKill();
       });;
   }
 }

@@ -25,6 +25,7 @@ public class PlaySceneManager : BaseSceneManager, ITutorialDelegate {
     StageData stageData; int hintUseCount; int trialCount;
     Vector2 lastShootOrigin; Vector2 lastShootDirection;
     bool shoulShowHiddenMenuOnPointerUp = true;
+    bool isStageFinished;
 
     static readonly int hintAttensionThrethold = 10;
     bool isLightColorStage {
@@ -262,6 +263,7 @@ public class PlaySceneManager : BaseSceneManager, ITutorialDelegate {
         hintUseCount += 1;
     }
     void FinishStage() {
+        isStageFinished = true;
         inGameButtonCanvas.SwitchMenu(false, true);
         // Progress only ever moves forward, so replaying an earlier stage never lowers it.
         if (currentStageNo > UserData.StageProgress) {
@@ -279,7 +281,8 @@ public class PlaySceneManager : BaseSceneManager, ITutorialDelegate {
         });
     }
     void JudgeClear() {
-        if (IsStageCleared()) {
+        // A contact after the clear (during the fade) must not finish the stage again.
+        if (!isStageFinished && IsStageCleared()) {
             FinishStage();
         }
     }

@@ -127,8 +127,10 @@ public class TransitionManager : SingletonMonoBehaviour<TransitionManager>
         GameObject sweeperObj = GameObject.Find("Sweeper");
         if (sweeperObj == null)
         {
-            // Without a Sweeper object the wipe cannot run, so this falls back to a plain load.
-            MoveTo(sceneType);
+            // Without a Sweeper object the wipe cannot run, so this falls back to a plain load with
+            // the same data.
+            IsLoadingNextScene = false;
+            MoveTo(sceneType, sceneDataPacker);
             return;
         }
         // Sweeperアニメーションスタート

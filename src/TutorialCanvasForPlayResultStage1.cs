@@ -42,8 +42,8 @@ public class TutorialCanvasForPlayResultStage1 : MonoBehaviour
             .Where(_ => !isPlayingAnimation)
             .Where(_ => tutorialActions.Length > tutorialProgress)
             .Subscribe(_ => {
-                // Steps never set isPlayingAnimation back to true, so a tap during the second
-                // line's scale-in can already start the fade-out.
+                // Taps are ignored again until the step's animation ends.
+                isPlayingAnimation = true;
                 tutorialActions[tutorialProgress++]();
             })
             .AddTo(this.gameObject);

@@ -17,6 +17,8 @@ public class VertexToUV
         float maxX = mesh.bounds.center.x + mesh.bounds.extents.x;
         float minZ = mesh.bounds.center.y - mesh.bounds.extents.y;
         float maxZ = mesh.bounds.center.y + mesh.bounds.extents.y;
+        // The mesh only served to read the bounds.
+        Object.Destroy(mesh);
 
         List<Vector2> uvs = new List<Vector2>();
 

@@ -101,9 +101,17 @@ public class WebView : MonoBehaviour
             // be read through WWW rather than File.
             if (src.Contains("://"))
             {
-                var www = new WWW(src);
-                yield return www;
-                result = www.bytes;
+                using (var www = new WWW(src))
+                {
+                    yield return www;
+                    // A failed read is reported and nothing is written or loaded.
+                    if (!string.IsNullOrEmpty(www.error))
+                    {
+                        Debug.LogError(www.error);
+                        yield break;
+                    }
+                    result = www.bytes;
+                }
             }
             else
             {

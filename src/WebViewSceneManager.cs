@@ -11,6 +11,7 @@ public class WebViewSceneManager : BaseSceneManager
   [SerializeField] WebViewTitle webViewTitle = null;
   [SerializeField] Image helpMoviePlayButton = null;
   [SerializeField] WebView webView = null;
+  IDisposable helpMovieTimer;
 
   /// <summary>
   /// The native web view is shown only after the scene transition so it does not draw over the
@@ -55,6 +56,8 @@ public class WebViewSceneManager : BaseSceneManager
 
   void BackToMenu()
   {
+    // A help movie's pending reshow would put the web view back over the transition.
+    if (helpMovieTimer != null) helpMovieTimer.Dispose();
     webView.Hide();
     SingletonMonoBehaviour<TransitionManager>.Instance.MoveTo(TransitionManager.Scene.MenuScene, Sweeper.Direction.toLeft, Sweeper.Color.light);
   }
@@ -73,7 +76,7 @@ public class WebViewSceneManager : BaseSceneManager
     // control.
     webView.Hide();
     Handheld.PlayFullScreenMovie("HelpMovie.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput);
-    Observable.
+    helpMovieTimer = Observable.
         TimerFrame(30).
         Subscribe(_ => webView.Show());
   }

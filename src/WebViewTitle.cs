@@ -28,7 +28,7 @@ public class WebViewTitle : MonoBehaviour
         leftPlanet.rectTransform.position.y,
         leftPlanet.rectTransform.position.z);
     rightPlanet.rectTransform.position = new Vector3(pos,
-        leftPlanet.rectTransform.position.y,
-        leftPlanet.rectTransform.position.z);
+        rightPlanet.rectTransform.position.y,
+        rightPlanet.rectTransform.position.z);
   }
 }

@@ -48,7 +48,7 @@ public class EditorTests
 			run.Do(Square).Do("tap 320 241", "tap 320 241", "press 320 614", "move 420 614", "release 420 614",
 				"press 473 614 right", "move 413 674 right", "release 413 674 right", "tap 320 241",
 				"move 420 600", "key M", "key R").Do(BottomSquare).Do("click MetaEditButton", "type MonsterName Gobu", "pick StageCost 2", "pick MonsterMove 1",
-				"click BackButton", "click SaveButton");
+				"click BackButton", "type StageNoInputField", "type StageNoInputField x", "click SaveButton");
 			// The screenshot carries each block's number at its centre.
 			var numbers = Engine.LiveObjects().Where(go => go.name == "BlockNo(Clone)").ToList();
 			Assert.Equal(new[] { "0", "1", "2" }, numbers.Select(n => n.GetComponentInChildren<Text>().text));
@@ -58,6 +58,7 @@ public class EditorTests
 			Assert.True(File.Exists(shot) && GameRun.Asked("[screenshot] " + shot));
 			Assert.False(GameRun.Has("BlockNo(Clone)"));
 
+			// The stage number field was left empty, then non-numeric: the save keeps stage 1.
 			StageData data = Saved;
 			Assert.Equal((1, 3, 2, "Gobu"), (data.stageNo, data.stageCost, data.monsterMotionType, data.monsterName));
 			BlockData square = data.blocks[0], circle = data.blocks[1];

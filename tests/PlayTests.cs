@@ -207,8 +207,10 @@ public class PlayTests
 			Assert.True(BallGone());
 			Assert.Equal("PlayScene", GameRun.ActiveScene);
 
-			run.Do("press 133 242", "move 133 500", "release 133 500", "hit Ball(Clone) NormalBlock(Clone)", "wait 1.5");
+			// A bounce right after the last clear finishes the stage once: one result.
+			run.Do("press 133 242", "move 133 500", "release 133 500", "hit Ball(Clone) NormalBlock(Clone)", "hit Ball(Clone) BoundBlock(Clone)", "wait 1.5");
 			Assert.Equal("PlayResultScene", GameRun.ActiveScene);
+			Assert.Single(Engine.Reports, r => r == "[fox] trackEvent stage stage_no=2");
 		}
 	}
 

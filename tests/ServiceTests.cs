@@ -58,6 +58,12 @@ public class ServiceTests
 			LoadingView.Instance.Hide();
 			run.Do("wait 0.5");
 			Assert.False(GameRun.Has("canvasGroup"));
+			// Shown again, the spinner turns as fast as the first time: a turn in 2 s.
+			LoadingView.Instance.Show();
+			Transform spinner = GameRun.Find("spinner").transform;
+			float angle = spinner.eulerAngles.z;
+			run.Do("wait 0.25");
+			Assert.Equal(45f, (spinner.eulerAngles.z - angle + 360f) % 360f, 1);
 
 			CommonView.Instance.SetHeightForAdRect(50f);
 			Assert.Equal(50f, GameRun.Get<RectTransform>("rectForAd").sizeDelta.y);

@@ -122,7 +122,13 @@ namespace DG.Tweening
 		// Completes every playing tween whose target is this component; returns how many.
 		public static int DOComplete(this Component target)
 		{
-			return DOTween.CompleteTarget(target);
+			return DOTween.EndTarget(target, false);
+		}
+
+		// Kills every playing tween whose target is this component; returns how many.
+		public static int DOKill(this Component target)
+		{
+			return DOTween.EndTarget(target, true);
 		}
 	}
 }

@@ -294,14 +294,16 @@ namespace DG.Tweening
 
 		public static Sequence Sequence() { return Launch(new Sequence()); }
 
-		// Completes the playing tweens of a target (shortcut DOComplete); returns how many.
-		internal static int CompleteTarget(object target)
+		// Completes (shortcut DOComplete) or kills (shortcut DOKill) the playing tweens of a target;
+		// returns how many. Completing passes over infinite loops, killing stops them too.
+		internal static int EndTarget(object target, bool kill)
 		{
 			int count = 0;
 			foreach (Tween t in active.ToArray())
 			{
-				if (t.killed || t.loops < 0 || !ReferenceEquals(t.target, target)) continue;
-				t.Complete();
+				if (t.killed || (!kill && t.loops < 0) || !ReferenceEquals(t.target, target)) continue;
+				if (kill) t.Kill();
+				else t.Complete();
 				count++;
 			}
 			return count;

@@ -75,6 +75,7 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Engine.Out.WriteLine("[log] " + message); }
 		public static void LogWarning(object message) { Engine.Out.WriteLine("[warning] " + message); }
+		public static void LogError(object message) { Engine.Out.WriteLine("[error] " + message); }
 	}
 
 	public static class SystemInfo

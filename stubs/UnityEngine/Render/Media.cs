@@ -29,14 +29,15 @@ namespace UnityEngine
 		}
 	}
 
-	// A yielded WWW holds its coroutine until isDone.
-	public class WWW
+	// A yielded WWW holds its coroutine until isDone; a local file that is not there is its error.
+	public class WWW : IDisposable
 	{
 		readonly int startFrame;
 		byte[] data = new byte[0];
 
 		public bool isDone { get; private set; }
 		public byte[] bytes { get { return data; } }
+		public string error { get; private set; }
 
 		public WWW(string url)
 		{
@@ -49,6 +50,7 @@ namespace UnityEngine
 			{
 				string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
 				if (File.Exists(path)) data = File.ReadAllBytes(path);
+				else error = "Cannot open " + path;
 			}
 			Engine.FrameUpdate += Finish;
 		}
@@ -59,5 +61,7 @@ namespace UnityEngine
 			Engine.FrameUpdate -= Finish;
 			isDone = true;
 		}
+
+		public void Dispose() { Engine.FrameUpdate -= Finish; }
 	}
 }
