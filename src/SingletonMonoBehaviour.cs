@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// MonoBehaviourã®ã‚·ãƒ³ã‚°ãƒ«ãƒˆãƒ³åŒ–ã‚’å®Ÿç¾ã™ã‚‹ã‚¸ã‚§ãƒãƒªãƒƒã‚¯è¦ªã‚¯ãƒ©ã‚¹ã€‚
-/// ï¿½ägameObj.AddComponent<hogehoge>()ï¿½hã§ãƒ‰ã‚¿ã‚­ãƒ£ãƒ³ã—ãªã„é™ã‚Šå¿…ãšå­˜åœ¨ã™ã‚‹ã€‚
-/// å­ã‚¯ãƒ©ã‚¹ã§ã®Awake()ã¾ãŸã¯Start()ã‚’ä¸Šæ›¸ãã—ãŸå ´åˆã¯ã€base.Awake()ã¾ãŸã¯base.Start()ã®å‘¼ã³å‡ºã—ã‚’å¿˜ã‚Œãªã„ã“ã¨ã€‚
+/// MonoBehaviourのシングルトン化を実現するジェネリック親クラス。
+/// 「gameObj.AddComponent<hogehoge>()」でドタキャンしない限り必ず存在する。
+/// 子クラスでのAwake()またはStart()を上書きした場合は、base.Awake()またはbase.Start()の呼び出しを忘れないこと。
 /// </summary>
 public class SingletonMonoBehaviour<T> : MonoBehaviour
 	where T : MonoBehaviour
@@ -24,16 +24,16 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour
 	{
 		get 
 		{
-			// shutting downã˜ã‚ƒã‚ã‚‹ã®ã«nullã‚’è¿”ã™ã¨instantiateã§ã¯ãªãAddcomponentã•ã‚Œrecurzeã«ã¤ãªãŒã‚‹
+			// shutting downじゃあるのにnullを返すとinstantiateではなくAddcomponentされrecurzeにつながる
 			if (applicationIsQuitting) {
 				return null;
 			}
 			if (instance == null) {
-				instance = FindObjectOfType<T> () as T;
+				instance = FindObjectOfType<T> ();
 				// With duplicates present, the found instance is returned without creating one, so
 				// the duplicates stay visible.
 				if (FindObjectsOfType<T>().Length > 1) {
-					// è¤‡æ•°ã®SingletonBehaviourãŒã‚ã‚‹ã“ã¨ã¯æƒ³å®šã—ãªã„ã®ã§ã™ãåˆ¤æ˜ã§ãã‚‹ã‚ˆã†ã«ã™ã‚‹
+					// 複数のSingletonBehaviourがあることは想定しないのですぐ判明できるようにする
 					return instance;
 				} 
 				if (instance == null) {
@@ -42,7 +42,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour
 						singletonObject.name = typeof(T).ToString () + " (singleton)";
 						instance = singletonObject.AddComponent<T> ();
 
-						// ã‚·ãƒ¼ãƒ³åˆ‡ã‚Šæ›¿ãˆã§ç ´æ£„ã•ã‚Œãªã„ã‚ˆã†ã«ã™ã‚‹
+						// シーン切り替えで破棄されないようにする
 						DontDestroyOnLoad (instance);
 					}
 				}
@@ -62,13 +62,13 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour
 	/// </summary>
 	void Awake () 
 	{
-		// ä»–ã®ã‚ªãƒ–ã‚¸ã‚§ã‚¯ãƒˆã«ã‚¢ã‚¿ãƒƒãƒã•ã‚Œã¦ã„ã‚‹å ´åˆã¯ç ´æ£„ã™ã‚‹ã€‚
+		// 他のオブジェクトにアタッチされている場合は破棄する。
 		if (instance == null) {
 			instance = this as T;
-			// ã‚·ãƒ¼ãƒ³åˆ‡ã‚Šæ›¿ãˆã§ç ´æ£„ã•ã‚Œãªã„ã‚ˆã†ã«ã™ã‚‹
+			// シーン切り替えで破棄されないようにする
 			DontDestroyOnLoad (gameObject);
 		} 
-		// è¤‡æ•°å­˜åœ¨ã—ã¦ã„ãŸã‚‰ã‚‚ã†æœ€åˆã®åˆæœŸåŒ–ã ã‘ã«ã™ã‚‹
+		// 複数存在していたらもう最初の初期化だけにする
 		else if (instance != this) {
 			Destroy (gameObject);
 		}
