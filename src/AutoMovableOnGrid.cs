@@ -46,9 +46,7 @@ public class AutoMovableOnGrid:MonoBehaviour
 		}
         var pos = (Vector3)GridSystem.GridPointToPosition(GridSystem.PositionToGridPoint(this.transform.position) + To);
 
-		var wl = this.InstantiateInMyScene (this.moveMarkerPrefab);
-
-        moveMarker = wl;
+		moveMarker = this.InstantiateInMyScene (this.moveMarkerPrefab);
 		moveMarker.transform.parent = this.gameObject.transform;
 		// Pulled 10 units toward the camera so the marker draws in front of the block.
 		moveMarker.transform.position = pos.OffsetBy(0, 0, -10);

@@ -65,9 +65,7 @@ public class AutoRotatableOnGrid:MonoBehaviour
             return;
         }
 
-		var wl = this.InstantiateInMyScene (this.rotateMarkerPrefab);
-
-		rotateMarker = wl;
+		rotateMarker = this.InstantiateInMyScene (this.rotateMarkerPrefab);
 		rotateMarker.transform.parent = this.gameObject.transform;
 		// Placed on the block itself, 10 units toward the camera so it draws in front.
 		rotateMarker.transform.position = this.transform.position.OffsetBy(0, 0, -10);

@@ -47,7 +47,7 @@ public class Ball : MonoBehaviour
     {
         // Dots made later in Start take this colour, so a theme set before Start still reaches
         // them.
-        dotColor = dotColor = (Color)UISettings.InGameBallDotColor(theme);
+        dotColor = UISettings.InGameBallDotColor(theme);
         ballTrajectoryFactory.DotColor = dotColor;
         dirDots.ToList().ForEach(dot => dot.GetComponent<SpriteRenderer>().color = dotColor);
         GetComponent<SpriteRenderer>().sprite = theme == UISettings.ColorTheme.Dark ? blackSprite : whiteSprite;

@@ -377,7 +377,7 @@ public class EditSceneManager : BaseSceneManager {
         foreach (var point in points) {
             total += point;
         }
-        return (Vector3)total / points.Length;
+        return total / points.Length;
     }
 
     private void ShowMessage(string text) {

@@ -80,8 +80,8 @@ public class HintView : MonoBehaviour
                 // Each dot is placed 4 units further along the direction, so the tenth is 40 units
                 // out. A zero direction stacks every dot at the origin.
                 dot.transform.position =
-                    (Vector3)((Vector2)gameObject.transform.position + 
-                    direction.normalized * intervalDistance * i);
+                    (Vector2)gameObject.transform.position + 
+                    direction.normalized * intervalDistance * i;
 
                 dot.transform.parent = gameObject.transform;
             });

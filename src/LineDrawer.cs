@@ -13,7 +13,7 @@ public class LineDrawer : MonoBehaviour {
     /// Each segment is its own instantiated object, tracked so ClearLines can destroy it.
     /// </summary>
     public void DrawLine(Vector2 start, Vector2 end) {
-        GameObject lineObject = this.InstantiateInMyScene<LineDrawer>(linePrefab);
+        GameObject lineObject = this.InstantiateInMyScene(linePrefab);
         lineObject.transform.parent = transform;
         lines.Add(lineObject);
         LineRenderer lineRenderer = lineObject.GetComponent<LineRenderer>();

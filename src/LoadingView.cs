@@ -32,6 +32,6 @@ public class LoadingView : SingletonMonoBehaviour<LoadingView>
       {
       canvasGroup.gameObject.SetActive(false);
       spinner.DOKill();
-      });;
+      });
   }
 }

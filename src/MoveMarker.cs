@@ -51,7 +51,7 @@ public class MoveMarker : MonoBehaviour
 
 	private void InitLineProperty()
 	{
-		lineRenderer.material = new Material(Shader.Find("Particles/Alpha Blended Premultiply")); ;
+		lineRenderer.material = new Material(Shader.Find("Particles/Alpha Blended Premultiply"));
 		lineRenderer.material.color = Color.gray;
 		lineRenderer.useWorldSpace = false;
 	}

@@ -207,7 +207,7 @@ public class PlaySceneManager : BaseSceneManager, ITutorialDelegate {
             tutorialVisibilitySubject.OnNext(true);
         }
         var blocks = SceneUtil.FindObjectsOfInterface<Block>().ToList();
-        (blocks).ForEach(block => {
+        blocks.ForEach(block => {
             block.ResetStatus();
         });
     }

@@ -8,8 +8,7 @@ public static class ScreenshotCaptor {
     /// frame time for the file.
     /// </summary>
     public static IEnumerator Capture(string imageName = "image.png", System.Action callback = null) {
-        string imagePath = imageName;
-        imagePath = Path.Combine(Application.persistentDataPath, imageName);
+        string imagePath = Path.Combine(Application.persistentDataPath, imageName);
         File.Delete(imagePath);
         // Passes the bare name; the existence check uses the persistent data path, where this call
         // writes a relative name on mobile.

@@ -115,7 +115,7 @@ public class StageListDataLoader : SingletonMonoBehaviour<StageListDataLoader>
         // Forest and desert stages keep separate counters, so each kind cycles through the four
         // planets on its own. The counters are never reset, so calling MakeData again continues
         // the cycle.
-        return (int)viewType == (int)StageListViewType.Light
+        return viewType == StageListViewType.Light
             ? planetTypes[lightStageCount++ % planetTypes.Length]
             : planetTypes[darkStageCount++ % planetTypes.Length];
     }
@@ -128,6 +128,6 @@ public class StageListDataLoader : SingletonMonoBehaviour<StageListDataLoader>
 
     private static string resourcePathForStage(int stageNo)
     {
-        return $"{"Stages/stage"}{stageNo}";
+        return $"Stages/stage{stageNo}";
     }
 }

@@ -60,7 +60,6 @@ public class TermDialog : MonoBehaviour
     webViewCanvas.Show("terms.html", "利用規約");
     webViewCanvas.OnbackButtonClicked.Subscribe(_ =>
       {
-        float bottom = AdArrangementUtil.GetTrueLiftValue(50);
         SingletonMonoBehaviour<BannerAdLoader>.Instance.ShowFooterBanner();
       })
     .AddTo(gameObject);

@@ -11,71 +11,71 @@ public struct UISettings {
 		Dark,
 	}
 	public static Color32 InGameBgColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xFFF8E4) : HexToColor(0x2C3C6A));
+		return theme == ColorTheme.Light ? HexToColor(0xFFF8E4) : HexToColor(0x2C3C6A);
 	}
 	public static string InGameBgResName(ColorTheme theme) {
 		return theme == ColorTheme.Light ? "Textures/Background/BgLight1" : "Textures/Background/BgDark1";
 	}
 	public static Color32 InGameStageNumberBgColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xFFFBF5) : HexToColor(0x3A4463));
+		return theme == ColorTheme.Light ? HexToColor(0xFFFBF5) : HexToColor(0x3A4463);
 	}
 	public static Color32 InGameStageNumberTextColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xffffff));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xffffff);
 	}
 	public static Color32 InGameUIColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xBCBCBC));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xBCBCBC);
 	}
 	public static string InGameTicketIconRes(ColorTheme theme) {
 		return theme == ColorTheme.Light ? "Textures/Icons/TicketIconLight" : "Textures/Icons/TicketIconDark";
 	}
 	public static Color32 InGameBallDotColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x212121) : HexToColor(0xDEDEDE));
+		return theme == ColorTheme.Light ? HexToColor(0x212121) : HexToColor(0xDEDEDE);
 	}
 	public static Color32 MonsterCanvasBgColor(ColorTheme theme) {
 		// Eight-digit values carry alpha in the last byte. 0xB2 is 178, about 70% opacity.
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xFFFCF4B2) : HexToColor(0x2B3553B2));
+		return theme == ColorTheme.Light ? HexToColor(0xFFFCF4B2) : HexToColor(0x2B3553B2);
 	}
 	public static Color32 MonsterCanvasBackButtonColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xBCBCBC));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xBCBCBC);
 	}
 	public static string MonsterCanvasPlanetResName(ColorTheme theme) {
 		return theme == ColorTheme.Light ? "Textures/Planet/planet_light_1" : "Textures/Planet/planet_dark_1";
 	}
 	public static Color32 MonsterCanvasStageNumberColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x807A68) : HexToColor(0x807A68));
+		return theme == ColorTheme.Light ? HexToColor(0x807A68) : HexToColor(0x807A68);
 	}
 	public static Color32 MonsterCanvasMonsterNameTitleColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xFFA5BD) : HexToColor(0x89FFC1));
+		return theme == ColorTheme.Light ? HexToColor(0xFFA5BD) : HexToColor(0x89FFC1);
 	}
 	public static Color32 MonsterCanvasMonsterNameColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xFDF9EE));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xFDF9EE);
 	}
 	public static Color32 MonsterCanvasMonsterDescriptionColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xA7A7A7) : HexToColor(0xA7A7A7));
+		return theme == ColorTheme.Light ? HexToColor(0xA7A7A7) : HexToColor(0xA7A7A7);
 	}
 	public static Color32 MonsterCanvasPlayTextColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xFDF9EE));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xFDF9EE);
 	}
 	public static Color32 MonsterCanvasPlayButtonColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xBCBCBC) : HexToColor(0xBCBCBC));
+		return theme == ColorTheme.Light ? HexToColor(0xBCBCBC) : HexToColor(0xBCBCBC);
 	}
 	public static string ClearBgResName(ColorTheme theme) {
 		return theme == ColorTheme.Light ? "Textures/Background/BgLight2" : "Textures/Background/BgDark2";
 	}
 	public static Color32 ClearTextColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xFF92AF) : HexToColor(0x88FCBE));
+		return theme == ColorTheme.Light ? HexToColor(0xFF92AF) : HexToColor(0x88FCBE);
 	}
 	public static Color32 ClearHomeButtonColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xBCBCBC));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xBCBCBC);
 	}
 	public static Color32 ClearShareButtonColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xBCBCBC) : HexToColor(0xBCBCBC));
+		return theme == ColorTheme.Light ? HexToColor(0xBCBCBC) : HexToColor(0xBCBCBC);
 	}
 	public static Color32 ClearPlayButtonColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xBCBCBC) : HexToColor(0xBCBCBC));
+		return theme == ColorTheme.Light ? HexToColor(0xBCBCBC) : HexToColor(0xBCBCBC);
 	}
 	public static Color32 ClearNormalTextColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xFDF9EE));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0xFDF9EE);
 	}
 	public static string ClearPhotoFrameResName(ColorTheme theme) {
 		return theme == ColorTheme.Light ? "Textures/PhotoFrame/PhotoFrameLight" : "Textures/PhotoFrame/PhotoFrameDark";
@@ -84,10 +84,10 @@ public struct UISettings {
 		return theme == ColorTheme.Light ? "Textures/PhotoFrame/LogoMiniLight" : "Textures/PhotoFrame/LogoMiniDark";
 	}
 	public static Color32 ClearMonsterNameTitleColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0xFFA5BD) : HexToColor(0x56D090));
+		return theme == ColorTheme.Light ? HexToColor(0xFFA5BD) : HexToColor(0x56D090);
 	}
 	public static Color32 ClearMonsterNameColor(ColorTheme theme) {
-		return (Color32)(theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0x8F8976));
+		return theme == ColorTheme.Light ? HexToColor(0x8F8976) : HexToColor(0x8F8976);
 	}
 	/// <summary>
 	/// Reads RRGGBB or RRGGBBAA from one uint and returns channels in the 0 to 1 range.

@@ -64,7 +64,7 @@ public class WebView : MonoBehaviour
         }
         else
         {
-            UpdateVebViewMargin(new Rect((Vector2.zero), new Vector2(1,1)));
+            UpdateVebViewMargin(new Rect(Vector2.zero, new Vector2(1,1)));
         }
     }
 
