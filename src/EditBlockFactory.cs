@@ -28,11 +28,11 @@ public class EditBlockFactory : MonoBehaviour {
     /// </summary>
     public GameObject CreateCircle(Vector2 centerPoint, float radius) {
         var sides = 100;
-        // The value is in degrees despite the name: 360 / 100 = 3.6 degrees per step.
-        var radians = 360.0f / sides;
+        // 360 / 100 = 3.6 degrees per step.
+        var degrees = 360.0f / sides;
         var vectors = new List<Vector2>();
         var direction = new Vector3(0, radius, 0);
-        var quaternion = Quaternion.Euler(0, 0, radians);
+        var quaternion = Quaternion.Euler(0, 0, degrees);
         for (var i = 0; i < sides; i++) {
             // Rotates before adding, so the first vertex is 3.6 degrees past the top and the last
             // one lands back on the top.

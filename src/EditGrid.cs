@@ -189,7 +189,7 @@ public class EditGrid : MonoBehaviour {
         // Adds a rubber-band segment from the last chosen cell to the cell under the pointer.
         if (selectedGridCells.Count >= 1) {// まだ一つも点を作ってないとき以外
             Vector3 point1 = selectedGridCells[selectedGridCells.Count - 1].transform.position;
-            Vector3 point2 = (edgeGrid as EditGridCell).transform.position;
+            Vector3 point2 = edgeGrid.transform.position;
             lineDrawer.DrawLine(point1, point2);
         }
     }
@@ -287,9 +287,9 @@ public class EditGrid : MonoBehaviour {
         // or index 0 throws.
         EditGridCell nerestGrid = allEditGridCells[0];
         (from grid in allEditGridCells select grid).ToList<EditGridCell>().ForEach(grid => {
-            float instanceNow = (pointInDisplay - (Vector2)grid.transform.position).magnitude;
-            float instanceOld = (pointInDisplay - (Vector2)nerestGrid.transform.position).magnitude;
-            if (instanceNow < instanceOld) {
+            float distanceNow = (pointInDisplay - (Vector2)grid.transform.position).magnitude;
+            float distanceOld = (pointInDisplay - (Vector2)nerestGrid.transform.position).magnitude;
+            if (distanceNow < distanceOld) {
                 nerestGrid = grid;
             }
         });
@@ -301,11 +301,11 @@ public class EditGrid : MonoBehaviour {
     /// グリッドを配置する
     /// </summary>
     void SetupGrids() {
-        for (int v = 0; v < (int)GridSystem.VerticalNum; v++) {
-            for (int h = 0; h < (int)GridSystem.HorizontalNum; h++) {
+        for (int v = 0; v < GridSystem.VerticalNum; v++) {
+            for (int h = 0; h < GridSystem.HorizontalNum; h++) {
                 Vector2 gridPoint = new Vector2(h, v);
                 // Cells are added row by row, so index = v * HorizontalNum + h.
-                GameObject grid = this.InstantiateInMyScene<EditGrid>(editGridCellPrefab);
+                GameObject grid = this.InstantiateInMyScene(editGridCellPrefab);
                 EditGridCell editGridCell = grid.GetComponent<EditGridCell>();
                 grid.transform.position = GridSystem.GridPointToPosition(gridPoint);
                 // Pushed 1 unit along z, presumably behind the drawn lines.
