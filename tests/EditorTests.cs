@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The desktop stage editor (job 13 and its rules) and the stage list's rules.
+// The desktop stage editor and its rules, and the stage list's rules.
 public class EditorTests
 {
 

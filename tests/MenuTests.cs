@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 7: the start, the stage list, the terms, opening a stage, quit, the menu, web pages.
+// The start, the stage list, the terms, opening a stage, quit, the menu, web pages.
 public class MenuTests
 {
 	static bool Shown(string name) { return GameRun.Find(name).activeInHierarchy; }

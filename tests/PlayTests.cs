@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 to 12 (play, in-game menu, hints, tutorials, result) and the play rules: block hits,
+// Play, the in-game menu, hints, tutorials, the result and the play rules: block hits,
 // resets, lanes, shot cancel and snap.
 public class PlayTests
 {

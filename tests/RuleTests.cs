@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The plain rules the jobs rest on: triangulation, the ad lift, colours and monster sounds.
+// The plain rules the game rests on: triangulation, the ad lift, colours and monster sounds.
 public class RuleTests
 {
 	static float Area(Vector3[] p, int[] t)

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 to 16: hint tickets and the daily bonus, the licence check, the loading overlay and
+// Hint tickets and the daily bonus, the licence check, the loading overlay and
 // the ad rect.
 public class ServiceTests
 {
