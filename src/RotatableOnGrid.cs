@@ -68,12 +68,12 @@ public class RotatableOnGrid : MonoBehaviour {
 
     private float CalcRotation() {
         var mousePosition = PointerUtil.GetMousePositionOnWordPoint();
-        var vector2 = mousePosition - this.transform.position;
-        var vector1 = this.dragOrigin - this.transform.position;
+        var pointerVector = mousePosition - this.transform.position;
+        var originVector = this.dragOrigin - this.transform.position;
         // The sign of the cross product's z decides the direction, because Vector3.Angle alone is
         // unsigned (0 to 180).
-        var forthWise = (Vector3.Cross(vector2, vector1).z < 0) ? 1 : -1;
-        var rotatedDegree = Vector3.Angle(vector2, vector1) * forthWise;
+        var sign = (Vector3.Cross(pointerVector, originVector).z < 0) ? 1 : -1;
+        var rotatedDegree = Vector3.Angle(pointerVector, originVector) * sign;
         // Truncates toward zero, so the snapped angle never goes past the pointer, e.g. 44.9
         // becomes 30 and -44.9 becomes -30.
         var degree = (int)rotatedDegree / strideDegree * strideDegree;

@@ -158,12 +158,12 @@ public class TransitionManager : SingletonMonoBehaviour<TransitionManager>
     /// </summary>
     IObservable<float> StartLoading(string sceneName)
     {
-        var async1 = Observable.FromCoroutine<float>((observer) => Loading(observer, sceneName));
-        var async2 = Observable.FromCoroutine<float>((observer) => Loading(observer, Scene.SweepEfectScene.ToString()));
+        var targetLoading = Observable.FromCoroutine<float>((observer) => Loading(observer, sceneName));
+        var effectLoading = Observable.FromCoroutine<float>((observer) => Loading(observer, Scene.SweepEfectScene.ToString()));
 
         return Observable.Concat(
-            async2.Where(p => false),
-            async1);
+            effectLoading.Where(p => false),
+            targetLoading);
     }
 
     IEnumerator Loading(IObserver<float> observer, string sceneName)
